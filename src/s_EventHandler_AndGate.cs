@@ -1,0 +1,46 @@
+/*
+ * Supplies AND logic to the s_EventHandler on the same object. It announces itself on Exists and,
+ * on LogicCheck, reports true through ActivateCheck only if every target's s_Event is activated;
+ * an empty array reports false.
+ */
+using UnityEngine;
+
+public class s_EventHandler_AndGate : MonoBehaviour 
+{
+	public GameObject[] m_CheckTargets;
+
+	void Start () 
+	{
+	
+	}
+
+	void Update () 
+	{
+	
+	}
+
+	//Method that let's its parent know that the connected script exists
+	void Exists()
+	{
+		SendMessage("CustomScriptExists");
+	}
+
+	//Method that checks for an and gate state
+	void LogicCheck()
+	{
+		bool l_Activate = false;
+
+		foreach(GameObject i_Target in m_CheckTargets)
+		{
+			if(i_Target.GetComponent<s_Event>().m_Activated == true)
+				l_Activate = true;
+			else
+			{
+				l_Activate = false;
+				break;
+			}
+		}
+
+		SendMessage("ActivateCheck", l_Activate);
+	}
+}
