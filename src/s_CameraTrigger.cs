@@ -1,6 +1,6 @@
 /*
- * Holds angle settings for a camera zone. Its entry handler and Update are empty, so entering the
- * zone has no effect.
+ * Holds angle settings for a camera zone. When the mother enters, the main camera's orbit and/or
+ * vertical angle is set to the zone's angles.
  */
 using UnityEngine;
 
@@ -25,5 +25,10 @@ public class s_CameraTrigger : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
+        if (other.tag != "Mother")
+            return;
+        s_Camera l_camera = GameObject.FindWithTag("MainCamera").GetComponent<s_Camera>();
+        l_camera.Position(m_changeOrbit ? m_orbitAngle : l_camera.m_orbitXAbsolute,
+                          m_changeVertical ? m_verticalAngle : l_camera.m_orbitYAbsolute);
     }
 }

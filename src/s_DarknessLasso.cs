@@ -101,8 +101,8 @@ public class s_DarknessLasso : MonoBehaviour {
 			}
 
 			//if close to target with contact on, then grab and trap target
-			if (m_target != null && Vector3.Distance (m_orbiter.transform.position, m_target.transform.position) < 0.5f && !m_target.GetComponent<s_Child>().m_TrappedActive) {
-				m_target.GetComponent<s_Child>().SetTrapped();
+			if (m_target != null && Vector3.Distance (m_orbiter.transform.position, m_target.transform.position) < 0.5f && !m_target.GetComponent<s_Character>().m_TrappedActive) {
+				m_target.GetComponent<s_Character>().SetTrapped();
 			}
 		} 
 		//if not activated pull back lazily
@@ -150,7 +150,7 @@ public class s_DarknessLasso : MonoBehaviour {
 		// Snapping back to the local origin and resetting the target to Idle with m_TrappedActive
 		// cleared lets s_Child run its trap step again on a later capture.
 		transform.localPosition = new Vector3(0, 0, 0);
-		m_target.GetComponent<s_Child> ().m_TrappedActive = false;
-		m_target.GetComponent<s_Child> ().m_currentState = s_Child.m_states.Idle;
+		m_target.GetComponent<s_Character> ().m_TrappedActive = false;
+		m_target.GetComponent<s_Character> ().m_currentState = s_Child.m_states.Idle;
 	}
 }
