@@ -178,10 +178,21 @@ namespace UnityEngine
 
         public bool enableEmission = true;
         public bool isPlaying = true;
+        public bool loop = true;
+        public float duration = 1;
+        float m_time;
         Particle[] m_particles = new Particle[0];
 
         public int particleCount { get { return m_particles.Length; } }
-        public void Play() { isPlaying = true; }
+        public void Play() { isPlaying = true; m_time = 0; }
+
+        // A system that does not loop stops playing when its duration has passed.
+        internal void Advance(float dt)
+        {
+            if (!isPlaying) return;
+            m_time += dt;
+            if (!loop && m_time >= duration) isPlaying = false;
+        }
         public void Stop() { isPlaying = false; }
         public void Emit(int count)
         {

@@ -33,6 +33,15 @@ namespace UnityEngine
             s_loading = true;
         }
 
+        /// <summary>Takes a built object and its children out of the scene, to be registered as a prefab.</summary>
+        public static GameObject MakePrefab(GameObject go)
+        {
+            List<GameObject> all = new List<GameObject>();
+            Collect(go.transform, all);
+            foreach (GameObject o in all) s_objects.Remove(o);
+            return go;
+        }
+
         public static void EndLoad()
         {
             s_loading = false;
@@ -150,6 +159,7 @@ namespace UnityEngine
                     {
                         if (c is AudioSource) ((AudioSource)c).Advance(Time.deltaTime);
                         else if (c is Animator) ((Animator)c).Advance(Time.deltaTime);
+                        else if (c is ParticleSystem) ((ParticleSystem)c).Advance(Time.deltaTime);
                     }
             DestroyPending();
             Input.EndFrame();

@@ -196,6 +196,7 @@ namespace UnityEngine
         }
 
         internal void SetParentRaw(Transform value) { m_parent = value; }
+        public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 
         Vector3 LossyScale()
         {

@@ -193,7 +193,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if (a.gameObject == b.gameObject) continue;
+                    if (a.transform.root == b.transform.root) continue;
                     Rigidbody ra = a.Body(), rbb = b.Body();
                     if (ra != null && ra == rbb) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
