@@ -226,14 +226,14 @@ public static class Levels
         // Puzzle 1: a lever opens the front gate.
         GameObject gate = FrontGate("Front Gate", new Vector3(0, 0, 20));
         GameObject gateHandler = Handler("Gate Handler", gate);
-        GameObject lever = Lever("Gate Lever", new Vector3(3, 0, 15));
-        Event("Gate Lever Event", new Vector3(3, 0, 15), s_Event.EventTypes.MotherInteraction, s_Event.InteractionTypes.Lever, lever, gateHandler);
+        GameObject lever = Lever("Gate Lever", new Vector3(1.5f, 0, 15));
+        Event("Gate Lever Event", new Vector3(1.5f, 0, 15), s_Event.EventTypes.MotherInteraction, s_Event.InteractionTypes.Lever, lever, gateHandler);
 
         // Puzzle 4: a button starts the crane.
-        Event("Crane Button", new Vector3(-3, 0, 25), s_Event.EventTypes.MotherInteraction, s_Event.InteractionTypes.Button, null, crane);
+        Event("Crane Button", new Vector3(-1.5f, 0, 25), s_Event.EventTypes.MotherInteraction, s_Event.InteractionTypes.Button, null, crane);
 
         // Puzzle 5: standing on a plate sets the crate puzzle going.
-        GameObject plate = Zone("Crate Plate", new Vector3(3, 0, 30), new Vector3(2, 2, 2));
+        GameObject plate = Zone("Crate Plate", new Vector3(0, 0, 30), new Vector3(2, 2, 2));
         plate.AddComponent<s_GenericTrigger>().m_stayOn = true;
         GameObject cratePuzzle = Make("Crate Puzzle", new Vector3(6, 0, 30));
         cratePuzzle.AddComponent<Animator>();
@@ -253,7 +253,7 @@ public static class Levels
         GameObject gateOr = Handler("End Gate Handler", endGate);
         gateOr.AddComponent<s_EventHandler_OrGate>().m_CheckTargets = new GameObject[]
         {
-            Event("End Gate Button", new Vector3(3, 0, 57), s_Event.EventTypes.MotherInteraction, s_Event.InteractionTypes.Button, null, gateOr),
+            Event("End Gate Button", new Vector3(1.5f, 0, 57), s_Event.EventTypes.MotherInteraction, s_Event.InteractionTypes.Button, null, gateOr),
         };
 
         GameObject finalDoor = IntegralDoor("Final Door", new Vector3(0, 0, 75), 1);
