@@ -1,0 +1,281 @@
+// One short test a job of ../shared/jobs.md, run through the example's level builders and frame
+// loop, then tests of the rules the jobs rest on.
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class JobTests
+{
+    public JobTests()
+    {
+        Debug.Quiet = true;
+        Time.timeScale = 1;
+        AudioListener.volume = 1;
+        PlayerPrefs.UseFile(null);
+        PlayerPrefs.SetInt("NewGame", 1);
+    }
+
+    /// <summary>Runs a line of input as the example reads it: held keys, buttons, axes, frames.</summary>
+    static void Play(string line)
+    {
+        List<string> held;
+        Dictionary<string, float> axes;
+        int frames;
+        Program.Parse(line, out held, out axes, out frames);
+        for (int i = 0; i < frames; i++) Program.Frame(held, axes);
+    }
+
+    static GameObject Find(string name) { return GameObject.Find(name); }
+    static s_Player Mother() { return Find("Player").GetComponent<s_Player>(); }
+
+    /// <summary>Level 1 after the mother's wake lock has run out, children attached.</summary>
+    static void Awake()
+    {
+        Program.Start(1);
+        Play("70");
+    }
+
+    // ---- level 0 ----
+
+    [Fact]
+    public void TitleMenuStoresTheCameraOptionAndStartsANewGame()
+    {
+        Program.Start(0);
+        s_MenuController menu = GameObject.FindWithTag("MainCamera").GetComponent<s_MenuController>();
+        Play("right");
+        Assert.Equal(s_MenuController.MainMenuSelection.NewGame, menu.m_CurrentMainMenuSelection);
+        menu.IntroFinished();
+        Play("");
+        Play("right"); Play("");
+        Assert.Equal(s_MenuController.MainMenuSelection.Options, menu.m_CurrentMainMenuSelection);
+        Assert.Equal(0.25f, Find("New Game").renderer.material.color.a, 3);
+        Play("return"); Play("");
+        Assert.Equal(s_MenuController.MenuType.Options, menu.m_CurrentMenu);
+        Play("right"); Play(""); Play("right");
+        Assert.Equal(2, PlayerPrefs.GetInt("Camera Option"));
+        Play("m"); Play("");
+        Assert.Equal(s_MenuController.MenuType.Main, menu.m_CurrentMenu);
+        Play("return");
+        Assert.Equal(1, PlayerPrefs.GetInt("NewGame"));
+        Play("150");
+        Assert.Equal(1, Program.Level);
+        Assert.Equal(2, PlayerPrefs.GetInt("Camera Option"));
+    }
+
+    [Fact]
+    public void TitleMenuLoadAndQuit()
+    {
+        Program.Start(0);
+        s_MenuController menu = GameObject.FindWithTag("MainCamera").GetComponent<s_MenuController>();
+        menu.IntroFinished();
+        Play("left"); Play("return");
+        Assert.True(Engine.QuitRequested);
+        Engine.QuitRequested = false;
+        Play("right"); Play(""); Play("right"); Play(""); Play("return"); Play("");
+        Play("down"); Play("");
+        Assert.Equal(s_MenuController.OptionsMenuSelection.Load, menu.m_CurrentOptionsMenuSelection);
+        Play("return");
+        Assert.Equal(0, PlayerPrefs.GetInt("NewGame", 5));
+        Play("150");
+        Assert.Equal(1, Program.Level);
+    }
+
+    [Fact]
+    public void TitleIntroUnlocksThenTwoStartPressesFinishIt()
+    {
+        Program.Start(0);
+        s_MenuIntroInputTrigger start = Find("Intro Input").GetComponent<s_MenuIntroInputTrigger>();
+        s_MenuController menu = GameObject.FindWithTag("MainCamera").GetComponent<s_MenuController>();
+        Play("return");
+        Assert.False(start.m_Activated);
+        Play("40");
+        Assert.False(start.m_Locked);
+        Play("Start");
+        Assert.True(start.m_Activated);
+        Assert.True(start.m_StartSound.isPlaying);
+        Assert.Equal(0f, start.m_StartText.renderer.material.color.a);
+        Assert.True(Find("Transition Snake").GetComponent<s_DarknessSnake>().m_active);
+        Assert.True(menu.m_InIntro);
+        Play(""); Play("return");
+        Assert.True(start.m_FastIntroActivated);
+        Play("40");
+        Assert.False(menu.m_InIntro);
+    }
+
+    // ---- level 1 ----
+
+    [Fact]
+    public void MotherWakesThenWalksWithTheChildren()
+    {
+        Program.Start(1);
+        Play("10");
+        Assert.Equal(s_Character.m_states.Wake, Mother().m_currentState);
+        Play("Vertical=1 20");
+        Assert.Equal(0f, Find("Player").transform.position.z, 3);
+        Play("40");
+        Assert.Equal(s_Character.m_states.Idle, Mother().m_currentState);
+        Assert.False(Mother().m_boyDetached);
+        Play("Vertical=1 h k 60");
+        Assert.Equal(s_Character.m_states.Walk, Mother().m_currentState);
+        float z = Find("Player").transform.position.z;
+        Assert.InRange(z, 4f, 7f);
+        Assert.InRange(Find("Child Blue").transform.position.z, z - 0.5f, z + 0.5f);
+        Assert.True(Mother().m_leftTriggerActive && Mother().m_rightTriggerActive);
+        Assert.True(Find("Player").GetComponent<Animator>().IKPositionWeight(AvatarIKGoal.LeftHand) > 0.9f);
+    }
+
+    [Fact]
+    public void SpeedTriggersChangeTheLimitOnce()
+    {
+        Awake();
+        GameObject zone = Levels.Zone("Fast", Find("Player").transform.position + new Vector3(0, 1, 3), new Vector3(4, 2, 1));
+        s_PlayerSpeedTrigger trigger = zone.AddComponent<s_PlayerSpeedTrigger>();
+        trigger.m_CurrentType = s_PlayerSpeedTrigger.TriggerType.Fast;
+        Play("Vertical=1 600");
+        Assert.InRange(Mother().m_speed, 1.95f, 2.05f);
+    }
+
+    [Fact]
+    public void DetachedChildStaysBehind()
+    {
+        Awake();
+        Play("q");
+        Assert.True(Mother().m_boyDetached);
+        Play("Vertical=1 k 60");
+        Assert.InRange(Find("Child Blue").transform.position.z, -0.2f, 0.6f);
+        Assert.InRange(Find("Child Orange").transform.position.z, 4f, 7f);
+        Play("h 30");
+        Assert.False(Mother().m_leftTriggerActive && Find("Player").GetComponent<Animator>().IKPositionWeight(AvatarIKGoal.LeftHand) > 0);
+    }
+
+    [Fact]
+    public void BlastSpendsEnergyAndStunsDarkness()
+    {
+        Awake();
+        Play("h k 200");
+        Assert.Equal(2f, Mother().m_EnergyLevel, 2);
+        Mother().ActivateBlast = true;
+        Play("g");
+        Assert.Equal(0f, Mother().m_EnergyLevel, 3);
+        Assert.Equal(s_Character.m_states.PowerUse, Mother().m_currentState);
+        Play("46");
+        Assert.NotNull(Find("Mother Power Blast"));
+        Play("60");
+        Assert.Null(Find("Mother Power Blast"));
+        Assert.Equal(s_Character.m_states.Idle, Mother().m_currentState);
+    }
+
+    [Fact]
+    public void CameraFollowsTheMotherAndAZoneTurnsIt()
+    {
+        Awake();
+        s_Camera camera = GameObject.FindWithTag("MainCamera").GetComponent<s_Camera>();
+        GameObject zone = Levels.Zone("Camera Zone", new Vector3(0, 1, 4), new Vector3(4, 2, 1));
+        s_CameraTrigger trigger = zone.AddComponent<s_CameraTrigger>();
+        trigger.m_changeOrbit = true;
+        trigger.m_orbitAngle = 90;
+        Play("Vertical=1 h k 60");
+        Assert.InRange(camera.m_orbitXAbsolute, 60f, 120f);
+        Vector3 mother = Find("Player").transform.position;
+        Assert.InRange((Find("Camera Orbit X").transform.position - mother).magnitude, 0f, 4f);
+    }
+
+    [Fact]
+    public void LeverOpensTheFrontGateThroughItsHandler()
+    {
+        Awake();
+        Find("Player").transform.position = new Vector3(0, 0, 15);
+        Play("2");
+        Play("f");
+        Play("10");
+        Assert.True(Find("Gate Lever").GetComponent<s_Lever>().m_Activated);
+        Assert.True(Find("Front Gate").GetComponent<s_FrontGateScript>().m_Activated);
+        Assert.True(Find("Front Gate").audio.isPlaying);
+    }
+
+    [Fact]
+    public void AndGateWaitsForBothChildrenOrGateForOne()
+    {
+        Awake();
+        s_EventHandler door = Find("End Door Handler").GetComponent<s_EventHandler>();
+        Find("Blue Plate").SendMessage("ChangeActivateState", true);
+        Assert.False(door.m_Activated);
+        Find("Orange Plate").SendMessage("ChangeActivateState", true);
+        Assert.True(door.m_Activated);
+        Assert.True(Find("End Front Door").GetComponent<s_FrontGateScript>().m_Activated);
+        Find("End Gate Button").SendMessage("ChangeActivateState", true);
+        Assert.True(Find("End Gate").GetComponent<s_Gate>().m_Activated);
+    }
+
+    [Fact]
+    public void CheckpointSavesAndALoadStartRestores()
+    {
+        string file = Path.GetTempFileName();
+        PlayerPrefs.UseFile(file);
+        PlayerPrefs.SetInt("NewGame", 1);
+        Awake();
+        Find("Player").transform.position = new Vector3(0, 0, 15);
+        Play("2"); Play("f"); Play("5");
+        Find("Player").transform.position = new Vector3(0, 0, 40);
+        Play("3");
+        Assert.Equal("Checkpoint 2", PlayerPrefs.GetString("SaveName"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Gate"));
+
+        PlayerPrefs.UseFile(file);
+        PlayerPrefs.SetInt("NewGame", 0);
+        Program.Start(1);
+        Play("2");
+        Assert.Equal(40f, Find("Player").transform.position.z, 1);
+        Assert.True(Find("Front Gate").GetComponent<s_FrontGateScript>().m_loadedActivated);
+        Assert.False(Find("Front Gate").audio.isPlaying);
+        Assert.Equal(0, PlayerPrefs.GetInt("Puzzle4"));
+        File.Delete(file);
+    }
+
+    [Fact]
+    public void PauseToggleAndQuitToTitle()
+    {
+        Awake();
+        Play("p");
+        Assert.Equal(0f, Time.timeScale);
+        Play(""); Play("p");
+        Assert.Equal(1f, Time.timeScale);
+        Play("escape");
+        Play("40");
+        Assert.Equal(0, Program.Level);
+        Program.Start(1);
+        Play("f12");
+        Assert.Equal(1, Program.Level);
+    }
+
+    [Fact]
+    public void EndSequenceBlastsDarknessFadesAndLoadsCredits()
+    {
+        Awake();
+        Find("Player").transform.position = new Vector3(0, 0, 68);
+        Play("2"); Play("f");
+        Play("60");
+        Assert.NotNull(Find("End Blast"));
+        Play("60");
+        Assert.Null(Find("Lingering Darkness"));
+        Assert.Contains("texture fade alpha 0.34", Engine.GuiDraws);
+        Play("200");
+        Assert.Equal(2, Program.Level);
+    }
+
+    [Fact]
+    public void CreditsScrollFadeAndReturnToTitle()
+    {
+        Program.Start(2);
+        Assert.Equal(0f, AudioListener.volume);
+        float y = Find("Credits Heading").transform.position.y;
+        Play("60");
+        Assert.True(Find("Credits Heading").transform.position.y > y + 1.5f);
+        Assert.True(AudioListener.volume > 0.3f);
+        Play("300");
+        Assert.Equal(0, Program.Level);
+    }
+}
