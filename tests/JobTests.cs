@@ -278,4 +278,111 @@ public class JobTests
         Play("300");
         Assert.Equal(0, Program.Level);
     }
+
+    // ---- pieces that level 1 does not hold, built with the example's builders ----
+
+    [Fact]
+    public void PressurePlatesStepTheIntegralDoorAndResetIt()
+    {
+        Awake();
+        GameObject door = Levels.IntegralDoor("Test Door", new Vector3(10, 0, 5), 2);
+        Play("2");
+        s_PressurePlate first = Find("Test Door Plate 1").GetComponent<s_PressurePlate>();
+        Find("Test Door Plate 1").SendMessage("ActivateInteractable");
+        Find("Test Door Plate 1").SendMessage("ActivateInteractable");
+        Play("60");
+        Assert.Equal(0.3f, door.GetComponent<s_Door_Integral>().m_DoorObject.transform.position.y, 1);
+        Assert.Equal("plate lit", first.renderer.sharedMaterial.name);
+        door.SendMessage("Activate", true);
+        Play("60");
+        Assert.True(first.m_Locked);
+        Assert.Equal(0f, door.GetComponent<s_Door_Integral>().m_DoorObject.transform.position.y, 1);
+    }
+
+    [Fact]
+    public void CrateIsPushedByItsActiveTriggers()
+    {
+        Awake();
+        GameObject crate = Levels.Shown("Crate", new Vector3(10, 0.5f, 10));
+        Levels.Box(crate, Vector3.one, false);
+        Rigidbody body = crate.AddComponent<Rigidbody>();
+        body.drag = 5;
+        body.constraints = RigidbodyConstraints.FreezeRotation;
+        Levels.Sound(crate);
+        s_GenericTrigger left = Levels.Zone("Trigger Left", new Vector3(9, 0.5f, 10), Vector3.one, crate).AddComponent<s_GenericTrigger>();
+        crate.AddComponent<s_Crate>();
+        Play("10");
+        Assert.Equal(10f, crate.transform.position.x, 2);
+        left.Activate();
+        Play("20");
+        Assert.True(crate.transform.position.x > 10.5f);
+        Assert.True(crate.audio.isPlaying);
+    }
+
+    [Fact]
+    public void LiftCarriesItsRiderUpAndBack()
+    {
+        Awake();
+        GameObject lift = Levels.Shown("Lift", Find("Player").transform.position);
+        Levels.Box(lift, new Vector3(2, 0.2f, 2), false);
+        Levels.Sound(lift);
+        s_LiftScript script = lift.AddComponent<s_LiftScript>();
+        script.m_activator = Levels.Zone("Lift Zone", new Vector3(10, 1, 10), Vector3.one);
+        s_GenericTrigger zone = script.m_activator.AddComponent<s_GenericTrigger>();
+        script.m_rider = Find("Player");
+        script.m_conditions = new GameObject[0];
+        Play("f 2");
+        Assert.Equal(0f, lift.transform.position.y, 3);
+        zone.Activate();
+        Play(""); Play("f"); Play("200");
+        Assert.Equal(3.9f, lift.transform.position.y, 2);
+        Assert.InRange(Find("Player").transform.position.y, 3.5f, 4.5f);
+        Play("f"); Play("200");
+        Assert.Equal(0f, lift.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void TutorialMessageFadesInHoldsAndStops()
+    {
+        Awake();
+        GameObject zone = Levels.Zone("Tutorial", new Vector3(0, 1, 3), new Vector3(4, 2, 1));
+        zone.AddComponent<s_GenericTrigger>().m_stayOn = true;
+        s_TutorialMessage message = zone.AddComponent<s_TutorialMessage>();
+        message.m_Image = new Texture2D { name = "hold hands" };
+        message.m_TextLines = new string[] { "Hold H and K" };
+        Play("10");
+        Assert.DoesNotContain(Engine.GuiDraws, d => d.StartsWith("texture hold hands"));
+        Play("Vertical=1 h k 40");
+        Play("70");
+        Assert.Contains(Engine.GuiDraws, d => d.StartsWith("texture hold hands alpha 1.0"));
+        Play("300");
+        Assert.DoesNotContain(Engine.GuiDraws, d => d.StartsWith("texture hold hands"));
+    }
+
+    [Fact]
+    public void CinematicShotLocksTheMotherAndReturns()
+    {
+        Awake();
+        GameObject shot = Levels.Make("Gate Shot", new Vector3(0, 5, 10));
+        s_CinematicCamera cinematic = shot.AddComponent<s_CinematicCamera>();
+        cinematic.m_activator = Find("Front Gate");
+        cinematic.m_lerpTime = 2;
+        cinematic.m_lerpStart = Levels.Make("Shot Start", new Vector3(0, 5, 10)).transform;
+        Levels.Make("Lerp Destination", new Vector3(0, 5, 18), shot);
+        GameObject camera = Levels.Make("Camera", new Vector3(0, 5, 10), shot);
+        camera.AddComponent<Camera>();
+        camera.AddComponent<AudioListener>();
+        Play("2");
+        Find("Front Gate").SendMessage("Activate");
+        Play("30");
+        Assert.Equal(s_Character.m_states.Locked, Mother().m_currentState);
+        Assert.False(GameObject.FindWithTag("MainCamera").camera.enabled);
+        Assert.True(camera.camera.enabled);
+        Play("Vertical=1 20");
+        Assert.Equal(0f, Find("Player").transform.position.z, 2);
+        Play("300");
+        Assert.True(GameObject.FindWithTag("MainCamera").camera.enabled);
+        Play("Vertical=1 20");
+        Assert.True(Find("Player").transform.position.z > 0.5f);
+    }
 }
