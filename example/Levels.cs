@@ -529,6 +529,25 @@ public static class Levels
         return go;
     }
 
+    /// <summary>A darkness snatcher: its zone, "Wall", particles and the lasso prefab it sends at the characters.</summary>
+    public static GameObject Snatcher(string name, Vector3 position, GameObject activator)
+    {
+        GameObject go = Make(name, position, null, "Darkness");
+        Box(go, new Vector3(8, 3, 8), true);
+        go.AddComponent<ParticleSystem>();
+        Box(Make("Wall", position, go), new Vector3(8, 3, 0.5f), false);
+        GameObject lasso = Make("Lasso", position);
+        lasso.AddComponent<ParticleSystem>();
+        Box(lasso, new Vector3(0.3f, 0.3f, 0.3f), true);
+        lasso.AddComponent<s_DarknessLasso>();
+        GameObject orbiter = Make("Orbiter", position, lasso);
+        Make("Orbit particles", position, orbiter).AddComponent<ParticleSystem>();
+        s_DarknessSnatcher snatcher = go.AddComponent<s_DarknessSnatcher>();
+        snatcher.m_activator = activator;
+        snatcher.m_lassoPrefab = Engine.MakePrefab(lasso);
+        return go;
+    }
+
     // ---- level 2: the credits ----
 
     public static void Credits()

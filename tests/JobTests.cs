@@ -385,4 +385,26 @@ public class JobTests
         Play("Vertical=1 20");
         Assert.True(Find("Player").transform.position.z > 0.5f);
     }
+
+    [Fact]
+    public void SnatcherLassoesAChildAndAStunFreesIt()
+    {
+        Awake();
+        GameObject activator = Levels.Zone("Snatcher Switch", new Vector3(20, 0, 0), Vector3.one);
+        s_GenericTrigger trigger = activator.AddComponent<s_GenericTrigger>();
+        GameObject snatcher = Levels.Snatcher("Snatcher", new Vector3(0, 0, 2), activator);
+        Play("10");
+        Assert.False(snatcher.transform.FindChild("Wall").collider.enabled);
+        trigger.Activate();
+        Play("h k 300");
+        Assert.True(snatcher.transform.FindChild("Wall").collider.enabled);
+        s_Child blue = Find("Child Blue").GetComponent<s_Child>();
+        Assert.Equal(s_Character.m_states.TrappedUse, blue.m_currentState);
+        Assert.True(Mother().m_boyDetached);
+        snatcher.GetComponent<s_DarknessSnatcher>().Stun(Vector3.zero);
+        Play("2");
+        Assert.True(snatcher.GetComponent<s_DarknessSnatcher>().m_stunTimer > 4);
+        Assert.False(blue.m_TrappedActive);
+        Assert.Equal(s_Character.m_states.Idle, blue.m_currentState);
+    }
 }
