@@ -407,4 +407,53 @@ public class JobTests
         Assert.False(blue.m_TrappedActive);
         Assert.Equal(s_Character.m_states.Idle, blue.m_currentState);
     }
+
+    [Fact]
+    public void DelayForwardsActivateToTheBridgeOnce()
+    {
+        Awake();
+        GameObject bridge = Levels.Shown("Bridge", new Vector3(10, 0, 10));
+        bridge.AddComponent<Animator>();
+        s_BridgeScript script = bridge.AddComponent<s_BridgeScript>();
+        script.m_MainCollider = Levels.Make("Bridge Floor", new Vector3(10, 0, 10));
+        script.m_MainCollider.SetActive(false);
+        S_DelayScript delay = Levels.Make("Bridge Delay", Vector3.zero).AddComponent<S_DelayScript>();
+        delay.m_Delay = 1;
+        delay.m_ActivateTarget = bridge;
+        Play("2");
+        delay.SendMessage("Activate");
+        Play("20");
+        Assert.False(script.m_Activated);
+        Play("20");
+        Assert.True(script.m_Activated);
+        Assert.Null(Find("Bridge Delay").GetComponent<S_DelayScript>());
+        Assert.False(script.m_MainCollider.activeSelf);
+        Play("70");
+        Assert.True(script.m_MainCollider.activeSelf);
+        Assert.True(bridge.GetComponent<Animator>().GetBool("On"));
+    }
+
+    [Fact]
+    public void SoundManagerPlaysAndFadesOutItsSounds()
+    {
+        Awake();
+        GameObject owner = Levels.Make("Speaker", Vector3.zero);
+        GameObject audio = Levels.Audio(owner, "Hum", "Click");
+        audio.transform.FindChild("Hum").audio.loop = true;
+        Play("2");
+        s_SoundManager manager = audio.GetComponent<s_SoundManager>();
+        manager.PlaySound("Hum");
+        manager.PlaySound("Click");
+        Assert.True(audio.transform.FindChild("Hum").audio.isPlaying);
+        manager.StopSound("Hum", 3);
+        Play("10");
+        AudioSource hum = audio.transform.FindChild("Hum").audio;
+        Assert.Equal("FadeOut", hum.GetComponent<s_SoundStatus>().m_state);
+        Assert.InRange(hum.volume, 0.1f, 0.9f);
+        Play("60");
+        Assert.False(hum.isPlaying);
+        Assert.Equal("Stopped", hum.GetComponent<s_SoundStatus>().m_state);
+        manager.StopSound("Click");
+        Assert.False(audio.transform.FindChild("Click").audio.isPlaying);
+    }
 }
