@@ -456,4 +456,19 @@ public class JobTests
         manager.StopSound("Click");
         Assert.False(audio.transform.FindChild("Click").audio.isPlaying);
     }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void WallPullsTheCameraInUnlessSeethrough(bool seethrough)
+    {
+        Awake();
+        GameObject wall = Levels.Make("Wall Behind", new Vector3(0, 4, -4.7f));
+        Levels.Box(wall, new Vector3(6, 6, 0.3f), false);
+        if (seethrough) wall.AddComponent<s_Seethrough>();
+        Play("60");
+        float distance = -GameObject.FindWithTag("MainCamera").transform.localPosition.z;
+        if (seethrough) Assert.Equal(6f, distance, 1);
+        else Assert.InRange(distance, 4f, 5f);
+    }
 }
