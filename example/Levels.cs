@@ -217,6 +217,7 @@ public static class Levels
         GameObject orange = Child("Child Orange", "Orange Child", mother, "Orange Hold", crane, lift);
         Hands(mother, blue, orange);
         CameraRig(mother);
+        Shown("Darkness Effect", Vector3.zero).AddComponent<s_DarknessScreenPain>();
         GameObject state = Make("Game State", Vector3.zero);
         s_GameStateController controller = state.AddComponent<s_GameStateController>();
         controller.m_FadeTexture = FadeTexture;
@@ -288,7 +289,12 @@ public static class Levels
         CharacterController body = mother.AddComponent<CharacterController>();
         body.center = new Vector3(0, 1, 0);
         body.radius = 0.4f;
-        mother.AddComponent<Animator>();
+        // The animator controller's two states that the footsteps listen for.
+        mother.AddComponent<Animator>().controller = a => a.GetInteger("State") == (int)s_Character.m_states.Walk ? "Base Layer.WalkingBlendTree" : "Base Layer.MotherIdle";
+        Sound(mother);
+        s_FootstepSounds steps = mother.AddComponent<s_FootstepSounds>();
+        steps.m_footTimes = new List<float> { 0.25f, 0.75f };
+        steps.m_randomSounds = new List<AudioClip> { new AudioClip { name = "step 1" }, new AudioClip { name = "step 2" } };
         Light light = mother.AddComponent<Light>();
         Audio(mother, "Power");
         GameObject collider = Zone("Mother Collider", position + new Vector3(0, 1, 0), new Vector3(0.8f, 2, 0.8f), mother);

@@ -471,4 +471,32 @@ public class JobTests
         if (seethrough) Assert.Equal(6f, distance, 1);
         else Assert.InRange(distance, 4f, 5f);
     }
+
+    [Fact]
+    public void PainZoneDarkensTheScreenAndItRecovers()
+    {
+        Awake();
+        GameObject zone = Levels.Zone("Pain", new Vector3(0, 1, 3), new Vector3(4, 2, 2));
+        zone.AddComponent<s_CausePain>().m_tags.Add("Mother");
+        GameObject effect = Find("Darkness Effect");
+        Play("5");
+        Assert.False(effect.renderer.enabled);
+        Play("Vertical=1 h k 45");
+        Assert.True(effect.renderer.enabled);
+        Assert.True(effect.transform.localScale.x < 0.45f);
+        Play("Vertical=1 h k 60");
+        Play("150");
+        Assert.False(effect.renderer.enabled);
+    }
+
+    [Fact]
+    public void FootstepsPlayOnlyWhileWalking()
+    {
+        Awake();
+        Play("30");
+        Assert.False(Find("Player").audio.isPlaying);
+        Play("Vertical=1 h k 20");
+        Assert.True(Find("Player").audio.isPlaying);
+        Assert.StartsWith("step", Find("Player").audio.clip.name);
+    }
 }
