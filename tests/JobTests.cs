@@ -499,4 +499,34 @@ public class JobTests
         Assert.True(Find("Player").audio.isPlaying);
         Assert.StartsWith("step", Find("Player").audio.clip.name);
     }
+
+    [Fact]
+    public void LightingEveryCrystalDefeatsTheSnatcher()
+    {
+        Awake();
+        GameObject snatcher = Levels.Snatcher("Snatcher", new Vector3(10, 0, 10), null);
+        List<GameObject> crystals = new List<GameObject>();
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject crystal = Levels.Shown("Crystal " + i, new Vector3(12 + i, 1, 10));
+            Levels.Sound(crystal);
+            crystal.AddComponent<s_CrystalEvent>();
+            crystals.Add(crystal);
+        }
+        snatcher.AddComponent<s_CrystalDarknessActivator>().m_activators = crystals;
+        Play("2");
+        snatcher.GetComponent<s_DarknessSnatcher>().Activate();
+        crystals[0].SendMessage("Activate");
+        Play("2");
+        Assert.True(crystals[0].transform.FindChild("Audio").FindChild("Sparkle").audio.isPlaying);
+        Play("38");
+        Assert.True(snatcher.GetComponent<s_DarknessSnatcher>().m_Activated);
+        Assert.Equal(1f, crystals[0].renderer.material.color.r, 2);
+        Assert.Equal(0.1f, crystals[1].renderer.material.color.r, 2);
+        crystals[1].SendMessage("Activate");
+        Play("2");
+        Assert.False(snatcher.GetComponent<s_DarknessSnatcher>().m_Activated);
+        Assert.True(snatcher.GetComponent<s_DarknessSnatcher>().m_stunTimer > 4);
+        Assert.False(snatcher.transform.FindChild("Wall").collider.enabled);
+    }
 }
