@@ -529,4 +529,53 @@ public class JobTests
         Assert.True(snatcher.GetComponent<s_DarknessSnatcher>().m_stunTimer > 4);
         Assert.False(snatcher.transform.FindChild("Wall").collider.enabled);
     }
+
+    [Fact]
+    public void PillarStepsWhileInteractableAndReportsItsCorrectState()
+    {
+        Awake();
+        GameObject pillar = Levels.Shown("Pillar", new Vector3(10, 0, 10));
+        Levels.Sound(pillar);
+        s_StatePillar script = pillar.AddComponent<s_StatePillar>();
+        script.m_Interactable = true;
+        script.m_PillarObject = pillar;
+        script.m_DestinationObject = Levels.Make("Pillar Facing", pillar.transform.position);
+        script.m_Speed = 1;
+        s_Event check = Levels.Event("Pillar Check", new Vector3(20, 0, 20), s_Event.EventTypes.EventCheck, s_Event.InteractionTypes.EventCheck, pillar).GetComponent<s_Event>();
+        Play("2");
+        script.m_CurrentState = s_StatePillar.PillarStates.StateFive;
+        Play("30");
+        Assert.False(check.m_Activated);
+        pillar.SendMessage("ActivateInteractable");
+        Play("2");
+        Assert.True(pillar.audio.isPlaying);
+        Play("40");
+        Assert.Equal(300f, pillar.transform.eulerAngles.y, 0);
+        pillar.SendMessage("Activate");
+        pillar.SendMessage("ActivateInteractable");
+        Assert.Equal(s_StatePillar.PillarStates.StateSix, script.m_CurrentState);
+        script.m_CorrectState = s_StatePillar.PillarStates.StateSix;
+        Play("5");
+        Assert.True(check.m_Activated);
+    }
+
+    [Fact]
+    public void PoweredGlyphStaysLitForItsDelay()
+    {
+        Awake();
+        GameObject glyph = Levels.Make("Glyph", new Vector3(10, 0, 10));
+        s_PoweredGlyph script = glyph.AddComponent<s_PoweredGlyph>();
+        script.m_Light = glyph.AddComponent<Light>();
+        script.m_Light.intensity = 0;
+        script.m_MaxLightIntesity = 1;
+        script.m_PowerDownDelay = 2;
+        Play("2");
+        glyph.SendMessage("ActivateInteractable");
+        Play("45");
+        Assert.True(script.m_Activated);
+        Assert.True(script.m_Light.intensity >= 1);
+        Play("60");
+        Assert.False(script.m_Activated);
+        Assert.InRange(script.m_Light.intensity, -0.05f, 0.5f);
+    }
 }
