@@ -578,4 +578,21 @@ public class JobTests
         Assert.False(script.m_Activated);
         Assert.InRange(script.m_Light.intensity, -0.05f, 0.5f);
     }
+
+    [Theory]
+    [InlineData(0, 1)]
+    [InlineData(1, -1)]
+    public void CameraTurnsAsTheStoredOptionSays(int option, int sign)
+    {
+        PlayerPrefs.SetInt("Camera Option", option);
+        Awake();
+        s_Camera camera = GameObject.FindWithTag("MainCamera").GetComponent<s_Camera>();
+        float yaw = camera.m_orbitXAbsolute;
+        Play("Camera_Horizontal=1 10");
+        Assert.True((camera.m_orbitXAbsolute - yaw) * sign < -5);
+        float pitch = camera.m_orbitYAbsolute;
+        Play("Camera_Vertical=1 200");
+        Assert.InRange(camera.m_orbitYAbsolute, -90f, 90f);
+        Assert.NotEqual(pitch, camera.m_orbitYAbsolute);
+    }
 }
