@@ -595,4 +595,54 @@ public class JobTests
         Assert.InRange(camera.m_orbitYAbsolute, -90f, 90f);
         Assert.NotEqual(pitch, camera.m_orbitYAbsolute);
     }
+
+    [Fact]
+    public void FallingCrateSpawnsItsCollisionSoundOnce()
+    {
+        Awake();
+        GameObject sound = Levels.Make("Crate Thud", Vector3.zero);
+        s_CrateCollisionSound thud = sound.AddComponent<s_CrateCollisionSound>();
+        thud.m_SoundOne = Levels.Sound(Levels.Make("Thud 1", Vector3.zero, sound));
+        thud.m_SoundTwo = Levels.Sound(Levels.Make("Thud 2", Vector3.zero, sound));
+        thud.m_SoundThree = Levels.Sound(Levels.Make("Thud 3", Vector3.zero, sound));
+        Engine.MakePrefab(sound);
+        GameObject crate = Levels.Shown("Falling Crate", new Vector3(10, 3, 10));
+        Levels.Box(crate, Vector3.one, false);
+        crate.AddComponent<Rigidbody>();
+        crate.AddComponent<s_CrateSoundDetector>().m_SoundPrefab = sound;
+        Play("40");
+        Assert.Equal(0.5f, crate.transform.position.y, 1);
+        List<GameObject> thuds = new List<GameObject>();
+        foreach (GameObject go in Engine.Objects) if (go.name == "Crate Thud") thuds.Add(go);
+        Assert.Single(thuds);
+        s_CrateCollisionSound played = thuds[0].GetComponent<s_CrateCollisionSound>();
+        AudioSource[] sources = { played.m_SoundOne, played.m_SoundTwo, played.m_SoundThree };
+        Assert.Single(sources, a => a.isPlaying);
+        Assert.Equal(10f, thuds[0].transform.position.x, 0);
+    }
+
+    [Fact]
+    public void SimpleSoundsChainAndRootsScroll()
+    {
+        Awake();
+        GameObject first = Levels.Make("Chime 1", Vector3.zero);
+        GameObject second = Levels.Make("Chime 2", Vector3.zero);
+        Levels.Sound(first, 5);
+        Levels.Sound(second, 5);
+        s_SimpleSoundScript chime = first.AddComponent<s_SimpleSoundScript>();
+        chime.m_Delay = 1;
+        chime.m_Targets = new GameObject[] { second };
+        second.AddComponent<s_SimpleSoundScript>();
+        GameObject roots = Levels.Shown("Roots", Vector3.zero);
+        roots.AddComponent<s_RootTextureOffset>().m_ScrollSpeed = 1;
+        Play("2");
+        first.SendMessage("Activate");
+        roots.SendMessage("Activate");
+        Play("10");
+        Assert.True(first.audio.isPlaying);
+        Assert.False(second.audio.isPlaying);
+        Play("30");
+        Assert.True(second.audio.isPlaying);
+        Assert.True(roots.renderer.material.mainTextureOffset.y < -0.1f);
+    }
 }
