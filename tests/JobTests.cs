@@ -645,4 +645,44 @@ public class JobTests
         Assert.True(second.audio.isPlaying);
         Assert.True(roots.renderer.material.mainTextureOffset.y < -0.1f);
     }
+
+    [Fact]
+    public void GlyphGlowsWithItsActivatorAndFades()
+    {
+        Awake();
+        s_GenericTrigger activator = Levels.Zone("Glow Switch", new Vector3(20, 0, 20), Vector3.one).AddComponent<s_GenericTrigger>();
+        GameObject glyph = Levels.Shown("Glowing Glyph", new Vector3(10, 0, 10));
+        s_GlyphGlow glow = glyph.AddComponent<s_GlyphGlow>();
+        glow.m_activator = activator.gameObject;
+        glow.m_lightObject = glyph.AddComponent<Light>();
+        Play("2");
+        Assert.Equal(0.1f, glyph.renderer.material.color.r, 2);
+        Assert.Equal(1f, glow.m_lightObject.range, 2);
+        activator.Activate();
+        Play("40");
+        Assert.Equal(1f, glyph.renderer.material.color.r, 2);
+        Assert.Equal(10f, glow.m_lightObject.range, 2);
+        activator.Deactivate();
+        Play("40");
+        Assert.Equal(0.1f, glyph.renderer.material.color.r, 2);
+    }
+
+    [Fact]
+    public void BeamTurnsLimiterClampsAndSimpleMoveFollowsTheAxes()
+    {
+        Awake();
+        GameObject beam = Levels.Make("Beam", Vector3.zero);
+        beam.AddComponent<s_LightBeamRotation>().m_Speed = 30;
+        GameObject bone = Levels.Make("Bone", Vector3.zero);
+        bone.transform.rotation = Quaternion.Euler(0, 45, 0);
+        s_RotationLimiter limiter = bone.AddComponent<s_RotationLimiter>();
+        limiter.Bone = bone;
+        limiter.LockY = true;
+        GameObject mover = Levels.Make("Mover", new Vector3(20, 0, 20));
+        mover.AddComponent<s_SimpleMove>();
+        Play("Horizontal=1 30");
+        Assert.Equal(30f, beam.transform.eulerAngles.y, 0);
+        Assert.Equal(10f, bone.transform.eulerAngles.y, 0);
+        Assert.Equal(30f, mover.transform.position.x, 1);
+    }
 }
