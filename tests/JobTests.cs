@@ -685,4 +685,54 @@ public class JobTests
         Assert.Equal(10f, bone.transform.eulerAngles.y, 0);
         Assert.Equal(30f, mover.transform.position.x, 1);
     }
+
+    [Fact]
+    public void ClueWallShowsWhichGlyphsAreLit()
+    {
+        Awake();
+        s_ClueWall wall = Levels.Shown("Clue Wall", new Vector3(10, 0, 10)).AddComponent<s_ClueWall>();
+        wall.m_ClueWallObject = wall.gameObject;
+        wall.m_DefaultMaterial = new Material { name = "plain" };
+        wall.m_BlueActivatedMaterial = new Material { name = "blue" };
+        wall.m_OrangeActivatedMaterial = new Material { name = "orange" };
+        wall.m_BothActivatedMaterial = new Material { name = "both" };
+        foreach (string colour in new[] { "Blue", "Orange" })
+        {
+            GameObject glyph = Levels.Make(colour + " Glyph", new Vector3(10, 0, 12));
+            s_PoweredGlyph powered = glyph.AddComponent<s_PoweredGlyph>();
+            powered.m_Light = glyph.AddComponent<Light>();
+            powered.m_PowerDownDelay = 2;
+            if (colour == "Blue") wall.m_BlueGlyphObject = glyph; else wall.m_OrangeGlyphObject = glyph;
+        }
+        Play("2");
+        Assert.Equal("plain", wall.renderer.sharedMaterial.name);
+        wall.m_BlueGlyphObject.SendMessage("ActivateInteractable");
+        Play("2");
+        Assert.Equal("blue", wall.renderer.sharedMaterial.name);
+        wall.m_OrangeGlyphObject.SendMessage("ActivateInteractable");
+        Play("2");
+        Assert.Equal("both", wall.renderer.sharedMaterial.name);
+    }
+
+    [Fact]
+    public void MusicFadesInAfterItsDelayAndHighlightsPulse()
+    {
+        Awake();
+        GameObject music = Levels.Make("Music", Vector3.zero);
+        Levels.Sound(music, 100).volume = 0;
+        s_MusicFade fade = music.AddComponent<s_MusicFade>();
+        fade.m_delay = 1;
+        fade.m_targetVolume = 0.5f;
+        GameObject lamp = Levels.Shown("Highlighted Lamp", new Vector3(0, 0, 5));
+        lamp.AddComponent<s_HighlightAnimatior>();
+        Play("20");
+        Assert.False(music.audio.isPlaying);
+        Play("40");
+        Assert.True(music.audio.isPlaying);
+        Assert.InRange(music.audio.volume, 0.1f, 0.4f);
+        Play("120");
+        Assert.Equal(0.5f, music.audio.volume);
+        Assert.True(lamp.renderer.material.GetTextureOffset("_Illum").y < -0.5f);
+        Assert.NotNull(lamp.transform.FindChild("Highlight Audio").FindChild("Highlight"));
+    }
 }
