@@ -457,6 +457,7 @@ public static class Levels
         s_FinalLift lift = go.AddComponent<s_FinalLift>();
         lift.m_Destination = Make("Final Lift Top", position + new Vector3(0, 6, 0));
         lift.m_LiftComponents = new GameObject[] { Shown("Lift Platform", position, go), Shown("Lift Cage", position, go) };
+        Box(lift.m_LiftComponents[0], new Vector3(3, 0.2f, 3), false);
         lift.m_Speed = 0.05f;
         lift.m_Sound = Make("Lift Sound", position, go);
         Sound(lift.m_Sound);

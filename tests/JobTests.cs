@@ -735,4 +735,23 @@ public class JobTests
         Assert.True(lamp.renderer.material.GetTextureOffset("_Illum").y < -0.5f);
         Assert.NotNull(lamp.transform.FindChild("Highlight Audio").FindChild("Highlight"));
     }
+
+    [Fact]
+    public void FinalLiftCarriesItsPartsAndTheMotherUp()
+    {
+        Awake();
+        GameObject lift = Find("Final Lift");
+        s_FinalLift script = lift.GetComponent<s_FinalLift>();
+        Find("Player").transform.position = lift.transform.position;
+        Play("2");
+        lift.SendMessage("Activate");
+        Play("10");
+        Assert.True(script.m_Sound.audio.isPlaying);
+        Assert.True(script.m_Animation.GetComponent<Animator>().GetBool("Moving"));
+        Assert.True(Find("Player").transform.position.y > 0.1f);
+        Play("200");
+        Assert.Equal(6f, script.m_LiftComponents[1].transform.position.y, 1);
+        Assert.True(script.m_WithinLeeway);
+        Assert.False(script.m_Animation.GetComponent<Animator>().GetBool("Moving"));
+    }
 }
