@@ -754,4 +754,23 @@ public class JobTests
         Assert.True(script.m_WithinLeeway);
         Assert.False(script.m_Animation.GetComponent<Animator>().GetBool("Moving"));
     }
+
+    [Theory]
+    [InlineData(s_PlayerPowerScript.PowerType.Power, 0.85f, false)]
+    [InlineData(s_PlayerPowerScript.PowerType.SpinGlyph, 1f, true)]
+    public void PowerZoneSpendsEnergyOnFAndOnlyAGlyphWorksAgain(s_PlayerPowerScript.PowerType type, float energy, bool again)
+    {
+        Awake();
+        GameObject zone = Levels.Zone("Power Zone", new Vector3(0, 1, 0), new Vector3(3, 2, 3));
+        s_PlayerPowerScript power = zone.AddComponent<s_PlayerPowerScript>();
+        power.m_powerType = type;
+        Play("2");
+        Play("f");
+        Assert.True(power.m_Activated);
+        Assert.Equal(energy, Mother().m_EnergyLevel, 2);
+        Play("90");
+        Assert.Equal(s_Character.m_states.Idle, Mother().m_currentState);
+        Play("f"); Play("2");
+        Assert.Equal(again, Mother().m_currentState == s_Character.m_states.PowerUse);
+    }
 }
