@@ -30,6 +30,14 @@ public static class Levels
         return go;
     }
 
+    /// <summary>An empty marker whose rotation a script turns something toward.</summary>
+    public static GameObject Facing(string name, Vector3 position, float x, float y, float z)
+    {
+        GameObject go = Make(name, position);
+        go.transform.rotation = Quaternion.Euler(x, y, z);
+        return go;
+    }
+
     public static GameObject Shown(string name, Vector3 position, GameObject parent = null, string tag = null)
     {
         GameObject go = Make(name, position, parent, tag);
@@ -406,10 +414,8 @@ public static class Levels
         GameObject go = Shown(name, position);
         Sound(go);
         s_Lever lever = go.AddComponent<s_Lever>();
-        lever.m_ActivatedRotation = Make(name + " On", position);
-        lever.m_ActivatedRotation.transform.rotation = Quaternion.Euler(0, 0, -60);
-        lever.m_DeactivatedRotation = Make(name + " Off", position);
-        lever.m_DeactivatedRotation.transform.rotation = Quaternion.Euler(0, 0, 60);
+        lever.m_ActivatedRotation = Facing(name + " On", position, 0, 0, -60);
+        lever.m_DeactivatedRotation = Facing(name + " Off", position, 0, 0, 60);
         lever.m_Speed = 1;
         return go;
     }
@@ -423,10 +429,8 @@ public static class Levels
         Box(gate.m_LeftDoor, new Vector3(3, 4, 0.3f), false);
         gate.m_RightDoor = Shown(name + " Right", position + new Vector3(1.5f, 0, 0), go);
         Box(gate.m_RightDoor, new Vector3(3, 4, 0.3f), false);
-        gate.m_LeftDoorDestination = Make(name + " Left Open", position);
-        gate.m_LeftDoorDestination.transform.rotation = Quaternion.Euler(0, -90, 0);
-        gate.m_RightDoorDestination = Make(name + " Right Open", position);
-        gate.m_RightDoorDestination.transform.rotation = Quaternion.Euler(0, 90, 0);
+        gate.m_LeftDoorDestination = Facing(name + " Left Open", position, 0, -90, 0);
+        gate.m_RightDoorDestination = Facing(name + " Right Open", position, 0, 90, 0);
         gate.m_Speed = 0.5f;
         return go;
     }

@@ -83,7 +83,8 @@ public static class Program
     {
         StringBuilder s = new StringBuilder();
         s.AppendFormat("frame {0} level {1}{2}\n", Engine.Frame, Level, Time.timeScale == 0 ? " (paused)" : "");
-        s_MenuController menu = GameObject.FindWithTag("MainCamera") != null ? GameObject.FindWithTag("MainCamera").GetComponent<s_MenuController>() : null;
+        GameObject camera = GameObject.FindWithTag("MainCamera");
+        s_MenuController menu = camera != null ? camera.GetComponent<s_MenuController>() : null;
         if (menu != null)
         {
             s_MenuIntroInputTrigger intro = GameObject.Find("Intro Input").GetComponent<s_MenuIntroInputTrigger>();
@@ -116,7 +117,8 @@ public static class Program
             }
             s.AppendFormat("  activated: {0}\n", open.Count == 0 ? "none" : string.Join(", ", open));
             GameObject save = GameObject.Find("Save Game");
-            if (save != null) s.AppendFormat("  save: {0}\n", save.GetComponent<s_SaveGame>().m_saveName == "" ? "none" : save.GetComponent<s_SaveGame>().m_saveName);
+            string saveName = save != null ? save.GetComponent<s_SaveGame>().m_saveName : null;
+            if (save != null) s.AppendFormat("  save: {0}\n", saveName == "" ? "none" : saveName);
         }
         s.AppendFormat("  gui: {0}", Engine.GuiDraws.Count == 0 ? "nothing" : string.Join("; ", Engine.GuiDraws));
         return s.ToString();
