@@ -197,6 +197,28 @@ public class JobTests
     }
 
     [Fact]
+    public void OneWayLeverTurnsOnlyOnAndAnswersItsEvent()
+    {
+        Awake();
+        Vector3 at = Find("Player").transform.position;
+        GameObject go = Levels.Shown("One Way", at);
+        Levels.Sound(go);
+        s_LeverOneWay lever = go.AddComponent<s_LeverOneWay>();
+        lever.m_ActivatedRotation = Levels.Facing("One Way On", at, 0, 0, -60);
+        lever.m_DeactivatedRotation = Levels.Facing("One Way Off", at, 0, 0, 60);
+        lever.m_Speed = 1;
+        GameObject gate = Levels.Gate("One Way Gate", at + new Vector3(0, 0, 5));
+        Levels.Event("One Way Event", at, s_Event.EventTypes.MotherInteraction, s_Event.InteractionTypes.Lever, go, gate);
+        Play("2");
+        Play("f");
+        Play("f");
+        Assert.True(go.audio.isPlaying);
+        Play("30");
+        Assert.True(lever.m_Activated);
+        Assert.True(gate.GetComponent<s_Gate>().m_Activated);
+    }
+
+    [Fact]
     public void AndGateWaitsForBothChildrenOrGateForOne()
     {
         Awake();
@@ -282,7 +304,7 @@ public class JobTests
     // ---- pieces that level 1 does not hold, built with the example's builders ----
 
     [Fact]
-    public void PressurePlatesStepTheIntegralDoorAndResetIt()
+    public void PressurePlatesStepTheIntegralDoorResetAndUnlock()
     {
         Awake();
         GameObject door = Levels.IntegralDoor("Test Door", new Vector3(10, 0, 5), 2);
@@ -297,6 +319,10 @@ public class JobTests
         Play("60");
         Assert.True(first.m_Locked);
         Assert.Equal(0f, door.GetComponent<s_Door_Integral>().m_DoorObject.transform.position.y, 1);
+        Levels.Zone("Plate Reset", Find("Player").transform.position, Vector3.one * 3)
+            .AddComponent<s_PressurePlateResetTrigger>().m_EventHandler = door;
+        Play("2");
+        Assert.False(first.m_Locked);
     }
 
     [Fact]
