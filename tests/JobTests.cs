@@ -527,6 +527,34 @@ public class JobTests
     }
 
     [Fact]
+    public void LampFiresOneBlastWhenItsEventActivatesAndGlowsAgain()
+    {
+        Awake();
+        Vector3 at = Find("Player").transform.position;
+        GameObject trigger = Levels.Zone("Lamp Trigger", at + new Vector3(0, 1, 4), new Vector3(3, 2, 1));
+        trigger.AddComponent<s_GenericTrigger>().m_stayOn = true;
+        Levels.Sound(Levels.Make("Power", at, Levels.Make("Audio", at, trigger)));
+        s_LampStun lamp = Levels.Make("Lamp", at + new Vector3(2, 0, 4)).AddComponent<s_LampStun>();
+        lamp.m_eventObject = trigger;
+        lamp.m_light = Levels.Make("Lamp Light", at);
+        lamp.m_light.AddComponent<Light>().intensity = 2;
+        lamp.m_crystal = Levels.Shown("Lamp Crystal", at);
+        lamp.m_crystal.renderer.material.SetFloat("_EmissionRange", 1.5f);
+        Play("30");
+        Assert.Equal(0f, lamp.m_light.light.intensity);
+        Assert.Null(Find("Mother Power Blast"));
+        Play("Vertical=1 40");
+        Play("30");
+        Assert.False(lamp.m_used);
+        Play("20");
+        Assert.NotNull(Find("Mother Power Blast"));
+        Assert.True(trigger.transform.FindChild("Audio").FindChild("Power").audio.isPlaying);
+        Play("90");
+        Assert.Equal(2f, lamp.m_light.light.intensity);
+        Assert.Equal(1.5f, lamp.m_crystal.renderer.materials[0].GetFloat("_EmissionRange"));
+    }
+
+    [Fact]
     public void LightingEveryCrystalDefeatsTheSnatcher()
     {
         Awake();
