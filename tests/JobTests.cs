@@ -460,6 +460,25 @@ public class JobTests
     }
 
     [Fact]
+    public void MainDoorCrystalBrightensThenOpensItsTargetOnce()
+    {
+        Awake();
+        GameObject gate = Levels.Gate("Main Door", new Vector3(10, 0, 10));
+        s_MainDoorCrystal crystal = Levels.Shown("Main Door Crystal", new Vector3(10, 2, 10)).AddComponent<s_MainDoorCrystal>();
+        crystal.m_Delay = 2;
+        crystal.m_ActivateTarget = gate;
+        Play("10");
+        Assert.Equal(0f, crystal.renderer.materials[0].GetFloat("_EmissionRange"));
+        crystal.SendMessage("Activate");
+        Play("30");
+        Assert.Equal(0.1f, crystal.renderer.materials[0].GetFloat("_EmissionRange"), 2);
+        Assert.False(gate.GetComponent<s_Gate>().m_Activated);
+        Play("35");
+        Assert.True(gate.GetComponent<s_Gate>().m_Activated);
+        Assert.Null(Find("Main Door Crystal").GetComponent<s_MainDoorCrystal>());
+    }
+
+    [Fact]
     public void SoundManagerPlaysAndFadesOutItsSounds()
     {
         Awake();
