@@ -788,6 +788,24 @@ public class JobTests
     }
 
     [Fact]
+    public void FeetOnTheGroundAreSetOnItFeetInTheAirAreNot()
+    {
+        Awake();
+        GameObject walker = Levels.Make("Walker", new Vector3(10, 0, 5));
+        Animator animator = walker.AddComponent<Animator>();
+        s_FeetIK feet = walker.AddComponent<s_FeetIK>();
+        feet.LeftKnee = Levels.Make("Left Knee", new Vector3(9.8f, 0.5f, 5), walker);
+        feet.RightKnee = Levels.Make("Right Knee", new Vector3(10.2f, 0.5f, 5), walker);
+        feet.LeftFoot = Levels.Make("Left Foot", new Vector3(9.8f, 0.03f, 5), walker);
+        feet.RightFoot = Levels.Make("Right Foot", new Vector3(10.2f, 0.4f, 5), walker);
+        feet.m_LeftFootOffset = 0.1f;
+        feet.m_RightFootOffset = 0.1f;
+        Play("2");
+        Assert.Equal(new Vector3(9.8f, 0.1f, 5), animator.IKPosition(AvatarIKGoal.LeftFoot));
+        Assert.Equal(Vector3.zero, animator.IKPosition(AvatarIKGoal.RightFoot));
+    }
+
+    [Fact]
     public void MusicFadesInAfterItsDelayAndHighlightsPulse()
     {
         Awake();

@@ -155,6 +155,7 @@ namespace UnityEngine
         public void SetIKPositionWeight(AvatarIKGoal goal, float weight) { m_ikPositionWeights[goal] = weight; }
         public void SetIKRotationWeight(AvatarIKGoal goal, float weight) { m_ikRotationWeights[goal] = weight; }
         public float IKPositionWeight(AvatarIKGoal goal) { float w; return m_ikPositionWeights.TryGetValue(goal, out w) ? w : 0; }
+        public Vector3 IKPosition(AvatarIKGoal goal) { Vector3 p; return m_ikPositions.TryGetValue(goal, out p) ? p : Vector3.zero; }
 
         internal void Advance(float dt)
         {
