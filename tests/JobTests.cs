@@ -846,6 +846,39 @@ public class JobTests
         Assert.False(script.m_Animation.GetComponent<Animator>().GetBool("Moving"));
     }
 
+    [Fact]
+    public void ChildSpotTakesTheLetGoChildUsesItsPowerOnceAndGivesItBack()
+    {
+        Awake();
+        GameObject boy = Find("Child Blue");
+        GameObject spot = Levels.Zone("Child Spot", boy.transform.position + new Vector3(0, 0, 1.5f), new Vector3(1.5f, 4, 3));
+        s_ChildPowerScript power = spot.AddComponent<s_ChildPowerScript>();
+        power.m_ChildObject = boy;
+        power.m_Direction = s_ChildPowerScript.DirToFace.Right;
+        Play("30");
+        Assert.Equal(1f, boy.GetComponent<s_Child>().m_EnergyLevel, 3);
+        Play("q");
+        Play("40");
+        Assert.Equal(spot.transform.position.z, boy.transform.position.z, 1);
+        Assert.True(boy.transform.rotation == Quaternion.LookRotation(Vector3.right));
+        Assert.Equal(0.85f, boy.GetComponent<s_Child>().m_EnergyLevel, 3);
+        Play("q");
+        Play("2");
+        Assert.Equal(Find("Blue Hold").transform, boy.GetComponent<s_ChildNav>().m_HandToHold);
+    }
+
+    [Fact]
+    public void CrateZoneStartsThePushOncePerEntry()
+    {
+        Awake();
+        GameObject zone = Levels.Zone("Crate Zone", new Vector3(0, 1, 3), new Vector3(3, 2, 1));
+        zone.AddComponent<s_PlayerPowerCrateScript>().m_Player = Find("Player");
+        Play("Vertical=1 35");
+        Assert.Equal(s_Character.m_states.PushCrate, Mother().m_currentState);
+        Play("Vertical=1 30");
+        Assert.Equal(s_Character.m_states.Walk, Mother().m_currentState);
+    }
+
     [Theory]
     [InlineData(s_PlayerPowerScript.PowerType.Power, 0.85f, false)]
     [InlineData(s_PlayerPowerScript.PowerType.SpinGlyph, 1f, true)]
