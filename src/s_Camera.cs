@@ -123,6 +123,10 @@ public class s_Camera : MonoBehaviour
 
         m_orbitXAbsolute = m_cameraOrbitX.transform.localEulerAngles.y;
         m_orbitYAbsolute = m_cameraOrbitY.transform.localEulerAngles.x;
+        // Euler angles read 0 to 360, so an upward pitch of -10 reads 350; the pitch limits below
+        // are signed.
+        if (m_orbitYAbsolute > 180f)
+            m_orbitYAbsolute -= 360f;
 
         // GetInt returns 0 when the key is absent, which means no inversion. Values outside 0 to 3
         // fall to the default, where both axes are inverted.
@@ -265,10 +269,10 @@ public class s_Camera : MonoBehaviour
 
                     // Hits with s_Seethrough get PushAlpha and never shorten the distance. Other
                     // hits record a distance half a unit short. RaycastAll returns hits in no set
-                    // order, so the last qualifying hit in the array decides the distance.
+                    // order, so the nearest qualifying hit decides the distance.
                     if (scriptHit)
                         scriptHit.PushAlpha();
-                    else
+                    else if (hits[i].distance - 0.5f < detecteDistance)
                         detecteDistance = hits[i].distance - 0.5f;
                 }
             }

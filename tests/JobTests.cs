@@ -512,9 +512,25 @@ public class JobTests
         Levels.Box(wall, new Vector3(6, 6, 0.3f), false);
         if (seethrough) wall.AddComponent<s_Seethrough>();
         Play("60");
-        float distance = -GameObject.FindWithTag("MainCamera").transform.localPosition.z;
+        Transform camera = GameObject.FindWithTag("MainCamera").transform;
+        float distance = -camera.localPosition.z;
         if (seethrough) Assert.Equal(6f, distance, 1);
         else Assert.InRange(distance, 4f, 5f);
+        if (seethrough) return;
+        // A post behind the wall on the centre ray, listed after it, must not move the camera back.
+        Vector3 pivot = camera.parent.position;
+        Levels.Box(Levels.Make("Farther Post", pivot + (camera.position - pivot).normalized * 5.6f), new Vector3(0.6f, 0.6f, 0.3f), false);
+        Play("60");
+        Assert.InRange(-camera.localPosition.z, 4f, distance);
+    }
+
+    [Fact]
+    public void CameraKeepsAnUpwardStartingPitch()
+    {
+        Program.Start(1);
+        Find("Camera Orbit Y").transform.localRotation = Quaternion.Euler(-10, 0, 0);
+        Play("2");
+        Assert.Equal(-10f, GameObject.FindWithTag("MainCamera").GetComponent<s_Camera>().m_orbitYAbsolute, 1);
     }
 
     [Fact]
