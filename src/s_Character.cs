@@ -47,8 +47,7 @@ public class s_Character : MonoBehaviour
 
     private float tempTime;
     /// <summary>
-    /// This is cleared on first use and never set back here, so only the first positive delay is
-    /// ever counted.
+    /// This is cleared when a positive delay starts counting and set again once the lock is applied.
     /// </summary>
     private bool delayonce = true;
 
@@ -174,8 +173,8 @@ public class s_Character : MonoBehaviour
     public void SetTimerLock(float a_TimerLock, float delay)
     {
         // Each call subtracts deltaTime from the stored delay. For example, delay 1 at 60 fps
-        // locks on about the 61st call. From then on, every call locks again and restarts
-        // m_LockTimerStart.
+        // locks on about the 61st call. Locking rearms the delay, so the next request with a
+        // delay counts its own; one without a delay locks at once and restarts m_LockTimerStart.
         if (delay > 0 && delayonce == true)
         {
             tempTime = delay;
@@ -191,6 +190,7 @@ public class s_Character : MonoBehaviour
             m_currentState = m_states.Locked;
             m_LockTimer = a_TimerLock;
             m_LockTimerStart = Time.time;
+            delayonce = true;
         }
     }
 

@@ -410,6 +410,11 @@ public class JobTests
         Assert.True(GameObject.FindWithTag("MainCamera").camera.enabled);
         Play("Vertical=1 20");
         Assert.True(Find("Player").transform.position.z > 0.5f);
+        for (int i = 0; i < 5; i++) Mother().SetTimerLock(0.5f, 0.1f);
+        Assert.Equal(s_Character.m_states.Locked, Mother().m_currentState);
+        Play("30");
+        Mother().SetTimerLock(0.5f, 0.1f);
+        Assert.NotEqual(s_Character.m_states.Locked, Mother().m_currentState);
     }
 
     [Fact]
