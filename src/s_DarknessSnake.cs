@@ -3,8 +3,8 @@
  * the end of its run. Each Sequence child heads a chain, and each node's next node is its child
  * named "Darkness Node". The head eases after an invisible target that flies straight at the
  * current node. While inactive, Update polls an activator event and a disabler event. Activate
- * takes effect at most once, and reaching the last node either loops back to the first node or
- * explodes and deactivates.
+ * takes effect at most once until Restart, and reaching the last node either loops back to the
+ * first node or explodes and deactivates.
  */
 using UnityEngine;
 
@@ -204,8 +204,8 @@ public class s_DarknessSnake : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Deactivates, puts head and target on the first node's position and rotation, then calls
-	/// Activate, which only takes effect under the same conditions as any other call.
+	/// Deactivates, puts head and target on the first node's position and rotation, then clears
+	/// the was-activated flag and calls Activate, which still does nothing while disabled.
 	/// </summary>
 	public void Restart()
 	{
@@ -218,6 +218,7 @@ public class s_DarknessSnake : MonoBehaviour
 		m_target.transform.rotation = m_firstNode.transform.rotation;
 		m_target.transform.position = m_firstNode.transform.position;
 		//Turn this back on
+		m_wasActivated = false;
 		Activate();
 	}
 
@@ -236,8 +237,8 @@ public class s_DarknessSnake : MonoBehaviour
 
 	public void Activate()
 	{
-		// m_disabled or m_wasActivated blocks this, so activation happens at most once; FaceNode
-		// runs first so the target points at the current node.
+		// m_disabled or m_wasActivated blocks this, so activation happens at most once until
+		// Restart; FaceNode runs first so the target points at the current node.
 		if(!m_disabled && !m_wasActivated)
 		{
 			FaceNode();

@@ -99,6 +99,10 @@ public class JobTests
         Assert.Equal(0f, start.m_StartText.renderer.material.color.a);
         Assert.True(Find("Transition Snake").GetComponent<s_DarknessSnake>().m_active);
         Assert.True(menu.m_InIntro);
+        GameObject wandering = Find("Wandering Snake");
+        Find("Snake Handler").SendMessage("OnTriggerEnter", wandering.transform.FindChild("Snake Head").collider);
+        Assert.True(wandering.GetComponent<s_DarknessSnake>().m_active);
+        Assert.True(wandering.transform.FindChild("Snake Head").particleSystem.enableEmission);
         Play(""); Play("return");
         Assert.True(start.m_FastIntroActivated);
         Play("40");
