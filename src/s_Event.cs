@@ -167,10 +167,9 @@ public class s_Event : MonoBehaviour
 
 	void MoveableObjectInteractionSwitch()
 	{
-		// While a moveable object is inside, ActivateTargets runs each frame but leaves
-		// m_Activated unchanged here, so targets hear Activate only if m_Activated changed since
-		// the previous call; leaving forces m_Activated to false, and that change is reported at
-		// the next ActivateTargets call.
+		// While a moveable object is inside, m_Activated is set and ActivateTargets runs each
+		// frame, so targets hear Activate once on entry; leaving forces m_Activated to false
+		// without reporting it, so a later entry sends nothing.
 		if(m_PermissionGranted == true)
 		{
 			MoveableObjectInteraction();
@@ -548,6 +547,7 @@ public class s_Event : MonoBehaviour
 	//ALL EVENT METHODS FOR MOVEABLE OBJECTS
 	void MoveableObjectInteraction()
 	{
+		m_Activated = true;
 		ActivateTargets();
 	}
 

@@ -237,6 +237,19 @@ public class JobTests
     }
 
     [Fact]
+    public void MoveableObjectDroppedInItsZoneOpensTheGate()
+    {
+        Awake();
+        GameObject gate = Levels.Gate("Crate Gate", new Vector3(10, 0, 15));
+        Levels.Event("Crate Event", new Vector3(10, 0, 10), s_Event.EventTypes.MoveableObject, s_Event.InteractionTypes.MoveableObject, null, gate);
+        GameObject crate = Levels.Shown("Crate", new Vector3(10, 5, 10), null, "Moveable Object");
+        Levels.Box(crate, Vector3.one, false);
+        crate.AddComponent<Rigidbody>();
+        Play("60");
+        Assert.True(gate.GetComponent<s_Gate>().m_Activated);
+    }
+
+    [Fact]
     public void CheckpointSavesAndALoadStartRestores()
     {
         string file = Path.GetTempFileName();
