@@ -125,11 +125,12 @@ public class s_HandHolding : MonoBehaviour {
 		//if there is no anim
 		else
 		{
-			//set all weights back to 0
-			m_anim.SetIKPositionWeight(AvatarIKGoal.LeftHand,0);
-			m_anim.SetIKRotationWeight(AvatarIKGoal.LeftHand,0);  
-			m_anim.SetIKPositionWeight(AvatarIKGoal.RightHand,0);
-			m_anim.SetIKRotationWeight(AvatarIKGoal.RightHand,0); 
+			//set all weights back to 0 on the animator running this pass
+			Animator a_anim = GetComponent<Animator>();
+			a_anim.SetIKPositionWeight(AvatarIKGoal.LeftHand,0);
+			a_anim.SetIKRotationWeight(AvatarIKGoal.LeftHand,0);  
+			a_anim.SetIKPositionWeight(AvatarIKGoal.RightHand,0);
+			a_anim.SetIKRotationWeight(AvatarIKGoal.RightHand,0); 
 		}
 	}
 	

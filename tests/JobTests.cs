@@ -153,6 +153,10 @@ public class JobTests
         Assert.InRange(Find("Child Orange").transform.position.z, 4f, 7f);
         Play("h 30");
         Assert.False(Mother().m_leftTriggerActive && Find("Player").GetComponent<Animator>().IKPositionWeight(AvatarIKGoal.LeftHand) > 0);
+        Play("h k 30");
+        Find("Player").GetComponent<s_HandHolding>().m_anim = null;
+        Play("h k");
+        Assert.Equal(0f, Find("Player").GetComponent<Animator>().IKPositionWeight(AvatarIKGoal.RightHand));
     }
 
     [Fact]
