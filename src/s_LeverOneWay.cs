@@ -1,7 +1,8 @@
 /*
  * A lever that swings to its activated rotation when operated. ActivateInteractable starts the
  * swing, and m_Activated is set once the rotation matches the activated target. Time spent moving
- * accumulates in m_OneWayTimer, and at 3 seconds m_Activated, the timer and m_Lerp are reset.
+ * accumulates in m_OneWayTimer, and at 3 seconds m_Activated, m_Moving, the timer and m_Lerp are
+ * reset, so the lever swings back and can be operated again.
  * GetState, Activate, lock polling and ChangeActivateState behave as in s_Lever.
  */
 using UnityEngine;
@@ -61,10 +62,10 @@ public class s_LeverOneWay : MonoBehaviour
 				m_Lerp += Time.deltaTime * m_Speed;
 			}
 
-			if(!m_Activated)
+			if(!m_Activated && m_Lerp > 1)
 			{
 				// Catches the lever resting at the activated rotation while no swing is in
-				// progress.
+				// progress; right after the reset its lerp has not yet moved it away.
 				if(gameObject.transform.rotation == m_ActivatedRotation.transform.rotation)
 				{
 					m_Activated = true;
@@ -73,10 +74,11 @@ public class s_LeverOneWay : MonoBehaviour
 		}
 
 		// Only the moving branch advances the timer; at 60 fps, for example, it passes 3 after
-		// about 180 moving frames.
+		// about 180 moving frames, and the lever then swings back.
 		if(m_OneWayTimer >= 3)
 		{
 			m_Activated = false;
+			m_Moving = false;
 			m_OneWayTimer = 0;
 			m_Lerp = 0;
 		}

@@ -205,7 +205,7 @@ public class JobTests
     }
 
     [Fact]
-    public void OneWayLeverTurnsOnlyOnAndAnswersItsEvent()
+    public void OneWayLeverSwingsOnAnswersItsEventAndSwingsBack()
     {
         Awake();
         Vector3 at = Find("Player").transform.position;
@@ -224,6 +224,11 @@ public class JobTests
         Play("30");
         Assert.True(lever.m_Activated);
         Assert.True(gate.GetComponent<s_Gate>().m_Activated);
+        Play("90");
+        Assert.False(lever.m_Activated);
+        Assert.True(go.transform.rotation == lever.m_DeactivatedRotation.transform.rotation);
+        Play("f"); Play("30");
+        Assert.True(lever.m_Activated);
     }
 
     [Fact]
