@@ -34,12 +34,12 @@ public class s_ChildPowerScript : MonoBehaviour {
 
 	void OnTriggerStay(Collider other)
 	{
-		if (other.tag == "Blue Child") {
-			// m_Active is refreshed only while a child is inside, so after the child leaves it
-			// keeps its last value.
+		if (other.tag == "Blue Child" && other.gameObject == m_ChildObject) {
+			// m_Active is refreshed only while the spot's own child is inside, so after the child
+			// leaves it keeps its last value.
 			m_Active = GameObject.FindWithTag("Mother").GetComponent<s_Player>().m_boyDetached;
 		}
-		if (other.tag == "Orange Child") {
+		if (other.tag == "Orange Child" && other.gameObject == m_ChildObject) {
 			m_Active = GameObject.FindWithTag("Mother").GetComponent<s_Player>().m_girlDetached;
 		}
 	}

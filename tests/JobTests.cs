@@ -902,8 +902,14 @@ public class JobTests
         s_ChildPowerScript power = spot.AddComponent<s_ChildPowerScript>();
         power.m_ChildObject = boy;
         power.m_Direction = s_ChildPowerScript.DirToFace.Right;
+        GameObject girl = Find("Child Orange");
+        GameObject girlSpot = Levels.Zone("Girl Spot", girl.transform.position, new Vector3(1.5f, 4, 1.5f));
+        girlSpot.AddComponent<s_ChildPowerScript>().m_ChildObject = boy;
+        Play("e");
         Play("30");
         Assert.Equal(1f, boy.GetComponent<s_Child>().m_EnergyLevel, 3);
+        Assert.Equal(Find("Blue Hold").transform, boy.GetComponent<s_ChildNav>().m_HandToHold);
+        Object.Destroy(girlSpot);
         Play("q");
         Play("40");
         Assert.Equal(spot.transform.position.z, boy.transform.position.z, 1);
