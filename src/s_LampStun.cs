@@ -82,20 +82,24 @@ public class s_LampStun : MonoBehaviour {
 				m_used = true;
 				
 				//play the sound of the electic charge
-				m_soundManager.PlaySound("Power");
+				if(m_soundManager != null)
+					m_soundManager.PlaySound("Power");
 			}
 		}
 		
 		//if it was used
 		if(m_used)
 		{
-			//slowly turn the light back on
-			m_light.light.intensity += 1 * Time.deltaTime;
-			
-			// At 1 unit per second, a recorded intensity of 2 takes about 2 seconds to come back.
-			if(m_light.light.intensity > m_lightIntensity)
+			//slowly turn the light back on, if there is one
+			if(m_light != null)
 			{
-				m_light.light.intensity = m_lightIntensity;
+				m_light.light.intensity += 1 * Time.deltaTime;
+				
+				// At 1 unit per second, a recorded intensity of 2 takes about 2 seconds to come back.
+				if(m_light.light.intensity > m_lightIntensity)
+				{
+					m_light.light.intensity = m_lightIntensity;
+				}
 			}
 			
 			//slowly turn the light crystal back on
@@ -112,14 +116,16 @@ public class s_LampStun : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Puts the lamp straight into its finished state without spawning a blast. The light gets its
-	/// recorded intensity, but the crystal's emission is set to 1, not to the recorded value.
+	/// Puts the lamp straight into its finished state without spawning a blast. The light, if any,
+	/// gets its recorded intensity, but the crystal's emission is set to 1, not to the recorded
+	/// value.
 	/// </summary>
 	public void LoadActivated()
 	{
 		m_timer = 20;
 		m_used = true;
-		m_light.light.intensity = m_lightIntensity;
+		if(m_light != null)
+			m_light.light.intensity = m_lightIntensity;
 		m_crystal.renderer.materials[0].SetFloat("_EmissionRange", 1);
 	}
 }

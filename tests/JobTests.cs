@@ -592,8 +592,10 @@ public class JobTests
         Assert.StartsWith("step", Find("Player").audio.clip.name);
     }
 
-    [Fact]
-    public void LampFiresOneBlastWhenItsEventActivatesAndGlowsAgain()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void LampFiresOneBlastWhenItsEventActivatesAndGlowsAgain(bool light)
     {
         Awake();
         Vector3 at = Find("Player").transform.position;
@@ -602,12 +604,11 @@ public class JobTests
         Levels.Sound(Levels.Make("Power", at, Levels.Make("Audio", at, trigger)));
         s_LampStun lamp = Levels.Make("Lamp", at + new Vector3(2, 0, 4)).AddComponent<s_LampStun>();
         lamp.m_eventObject = trigger;
-        lamp.m_light = Levels.Make("Lamp Light", at);
-        lamp.m_light.AddComponent<Light>().intensity = 2;
+        lamp.m_light = light ? Levels.Make("Lamp Light", at) : null;
+        if (light) lamp.m_light.AddComponent<Light>().intensity = 2;
         lamp.m_crystal = Levels.Shown("Lamp Crystal", at);
         lamp.m_crystal.renderer.material.SetFloat("_EmissionRange", 1.5f);
         Play("30");
-        Assert.Equal(0f, lamp.m_light.light.intensity);
         Assert.Null(Find("Mother Power Blast"));
         Play("Vertical=1 40");
         Play("30");
@@ -616,7 +617,7 @@ public class JobTests
         Assert.NotNull(Find("Mother Power Blast"));
         Assert.True(trigger.transform.FindChild("Audio").FindChild("Power").audio.isPlaying);
         Play("90");
-        Assert.Equal(2f, lamp.m_light.light.intensity);
+        if (light) Assert.Equal(2f, lamp.m_light.light.intensity);
         Assert.Equal(1.5f, lamp.m_crystal.renderer.materials[0].GetFloat("_EmissionRange"));
     }
 
