@@ -324,7 +324,7 @@ public class s_Player : s_Character {
 			}
 		
 		//if the left trigger has been pressed OR the h key has been pressed and the boy has been attached
-		if((Input.GetAxis("Controller Left Trigger") == 1) || (Input.GetKey(KeyCode.H) && !m_boyDetached))
+		if(((Input.GetAxis("Controller Left Trigger") == 1) || Input.GetKey(KeyCode.H)) && !m_boyDetached)
 		{
 			//the trigger is pressed
 			m_leftTriggerActive = true;
@@ -363,7 +363,7 @@ public class s_Player : s_Character {
 			}
 
 		//if the right trigger has been pressed OR the k key has been pressed and the girl has been attached
-		if((Input.GetAxis("Controller Right Trigger") == 1) || (Input.GetKey(KeyCode.K) && !m_girlDetached))
+		if(((Input.GetAxis("Controller Right Trigger") == 1) || Input.GetKey(KeyCode.K)) && !m_girlDetached)
 		{
 			//the trigger is pressed
 			m_rightTriggerActive = true;
@@ -409,8 +409,8 @@ public class s_Player : s_Character {
 		if(Input.GetKeyDown(KeyCode.G) || Input.GetButtonDown("Controller A Button"))
 		{	//if the power cooldown is 0, the character is not waking and the energy level is greater than 0
 			// Requires the cooldown to be exactly 0, which the clamp above provides once 5 seconds
-			// have passed since the last blast.
-			if(m_blastCooldown == 0 && m_currentState != m_states.Wake && m_EnergyLevel > 0)
+			// have passed since the last blast, and no blast still waiting to spawn.
+			if(m_blastCooldown == 0 && blastTimer == 0f && m_currentState != m_states.Wake && m_EnergyLevel > 0)
 			{
 				//use power, but delay it so the animation can play
 				UsePower(2);

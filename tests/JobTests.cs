@@ -169,7 +169,11 @@ public class JobTests
         Play("g");
         Assert.Equal(0f, Mother().m_EnergyLevel, 3);
         Assert.Equal(s_Character.m_states.PowerUse, Mother().m_currentState);
-        Play("46");
+        Play("h k 20");
+        float energy = Mother().m_EnergyLevel;
+        Play("g");
+        Assert.Equal(energy, Mother().m_EnergyLevel, 3);
+        Play("25");
         Assert.NotNull(Find("Mother Power Blast"));
         Play("60");
         Assert.Null(Find("Mother Power Blast"));
