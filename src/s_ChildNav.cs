@@ -209,11 +209,11 @@ public class s_ChildNav : MonoBehaviour {
 
 /*Terrain ski end*/
 
+		//make the forward direction lay flat
+		m_lastPosition.y = this.transform.position.y;
 		//if the last position to the current position is big enough
 		if (Vector3.Distance(this.transform.position, m_lastPosition) > 0.01f)
 		{
-			//make the forward direction lay flat
-			m_lastPosition.y = this.transform.position.y;
 			//make the direction vector
 			Vector3 l_moveDirection = this.transform.position - m_lastPosition;
 			

@@ -224,6 +224,8 @@ public class s_DarknessSnatcher : s_VirtualEvent
 		base.Activate();
 		//Set the active timer to be the active for time
 		m_activeTimer = m_activeFor;
+		//Restart the start delay
+		m_startDelayTimer = 0;
 
 		//Turn on particles
 		transform.particleSystem.enableEmission = true;

@@ -175,13 +175,17 @@ public class s_Door_Integral : MonoBehaviour {
         l_HeightDifference = l_DestinationHeight - l_DoorHeight;
 
         // Once the door is within 0.1 units of the marker's height, the moving sound is paused;
-        // this method never starts it.
+        // farther away it plays again.
         if ((l_HeightDifference <= 0.1f) && (l_HeightDifference >= -0.1f))
         {
             if (m_MovingSound.isPlaying)
             {
                 m_MovingSound.Pause();
             }
+        }
+        else if (!m_MovingSound.isPlaying)
+        {
+            m_MovingSound.Play();
         }
 
         m_PreviousPosition = m_DoorObject.transform.position;

@@ -70,5 +70,6 @@ public class s_Gate : s_VirtualEvent
 		m_Activated = true;
 		m_Moving = false;
 		m_Gate.transform.position = m_Destination.transform.position;
+		m_PreviousPosition = m_Gate.transform.position;
 	}
 }

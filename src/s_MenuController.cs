@@ -836,11 +836,11 @@ public class s_MenuController : MonoBehaviour {
 				}
 				else if(obj.tag == m_XInverseTag_Options)
 				{
-					obj.transform.position = m_RegularWorldPosition_Options;
+					obj.transform.position = m_XInverseWorldPosition_Options;
 				}
 				else if(obj.tag == m_YInverseTag_Options)
 				{
-					obj.transform.position = m_RegularWorldPosition_Options;
+					obj.transform.position = m_YInverseWorldPosition_Options;
 				}
 				else if(obj.tag == m_LoadTag_Options)
 				{

@@ -22,7 +22,7 @@ public class s_SoundManager : MonoBehaviour
 	
 	public void PlaySound(string name)
 	{
-		GameObject soundClip = transform.FindChild(name).gameObject;
+		Transform soundClip = transform.FindChild(name);
 		
 		if(soundClip != null)
 		{
@@ -32,7 +32,7 @@ public class s_SoundManager : MonoBehaviour
 	
 	public void PlaySound(string name, float time)
 	{
-		GameObject soundClip = transform.FindChild(name).gameObject;
+		Transform soundClip = transform.FindChild(name);
 		
 		if(soundClip != null)
 		{
@@ -43,7 +43,7 @@ public class s_SoundManager : MonoBehaviour
 	
 	public void StopSound(string name)
 	{
-		GameObject soundClip = transform.FindChild(name).gameObject;
+		Transform soundClip = transform.FindChild(name);
 		
 		if(soundClip != null)
 		{
@@ -54,7 +54,7 @@ public class s_SoundManager : MonoBehaviour
 	
 	public void StopSound(string name, float time)
 	{
-		GameObject soundClip = transform.FindChild(name).gameObject;
+		Transform soundClip = transform.FindChild(name);
 		
 		if(soundClip != null)
 		{

@@ -48,7 +48,7 @@ public class s_StatePillar : MonoBehaviour
 	// Use this for initialization
 	void Start()
     {
-        int m_RandomState = Random.Range(1, 6);
+        int m_RandomState = Random.Range(1, 7);
 
         switch (m_RandomState)
         {
