@@ -549,9 +549,12 @@ public class JobTests
         Play("60");
         Transform camera = GameObject.FindWithTag("MainCamera").transform;
         float distance = -camera.localPosition.z;
-        if (seethrough) Assert.Equal(6f, distance, 1);
-        else Assert.InRange(distance, 4f, 5f);
-        if (seethrough) return;
+        if (seethrough)
+        {
+            Assert.Equal(6f, distance, 1);
+            return;
+        }
+        Assert.InRange(distance, 4f, 5f);
         // A post behind the wall on the centre ray, listed after it, must not move the camera back.
         Vector3 pivot = camera.parent.position;
         Levels.Box(Levels.Make("Farther Post", pivot + (camera.position - pivot).normalized * 5.6f), new Vector3(0.6f, 0.6f, 0.3f), false);
@@ -613,6 +616,7 @@ public class JobTests
         lamp.m_crystal = Levels.Shown("Lamp Crystal", at);
         lamp.m_crystal.renderer.material.SetFloat("_EmissionRange", 1.5f);
         Play("30");
+        if (light) Assert.Equal(0f, lamp.m_light.light.intensity);
         Assert.Null(Find("Mother Power Blast"));
         Play("Vertical=1 40");
         Play("30");
