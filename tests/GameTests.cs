@@ -1,5 +1,5 @@
-// One short test a job of ../shared/jobs.md, run through the example's level builders and frame
-// loop, then tests of the rules the jobs rest on.
+// Tests of what the game does, each run through the example's level builders and frame loop, then
+// tests of the rules those features rest on.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -7,9 +7,9 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
-    public JobTests()
+    public GameTests()
     {
         Debug.Quiet = true;
         Time.timeScale = 1;
