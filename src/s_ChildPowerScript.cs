@@ -58,31 +58,31 @@ public class s_ChildPowerScript : MonoBehaviour {
 					m_ChildObject.GetComponent<s_Child>().MoveToTarget(transform.position);
 				}
 
-				Quaternion m_GoalFacing = new Quaternion();
+				Quaternion l_GoalFacing = new Quaternion();
 				if (m_Direction == DirToFace.Forward)
 				{
-					m_GoalFacing = Quaternion.LookRotation(Vector3.forward);
+					l_GoalFacing = Quaternion.LookRotation(Vector3.forward);
 					Debug.DrawRay(transform.position, Vector3.forward, Color.red);
 				}
 				if (m_Direction == DirToFace.Back)
 				{
-					m_GoalFacing = Quaternion.LookRotation(Vector3.back);
+					l_GoalFacing = Quaternion.LookRotation(Vector3.back);
 					Debug.DrawRay(transform.position, Vector3.back, Color.red);
 				}
 				if (m_Direction == DirToFace.Left)
 				{
-					m_GoalFacing = Quaternion.LookRotation(Vector3.left);
+					l_GoalFacing = Quaternion.LookRotation(Vector3.left);
 					Debug.DrawRay(transform.position, Vector3.left, Color.red);
 				}
 				if (m_Direction == DirToFace.Right)
 				{
-					m_GoalFacing = Quaternion.LookRotation(Vector3.right);
+					l_GoalFacing = Quaternion.LookRotation(Vector3.right);
 					Debug.DrawRay(transform.position, Vector3.right, Color.red);
 				}
 
 				// Turns at most 5 degrees per frame toward the chosen world axis, not an axis
 				// relative to the spot.
-				m_ChildObject.transform.rotation = Quaternion.RotateTowards(m_ChildObject.transform.rotation, m_GoalFacing, 5.0f);
+				m_ChildObject.transform.rotation = Quaternion.RotateTowards(m_ChildObject.transform.rotation, l_GoalFacing, 5.0f);
 
 				// m_UseOnce is cleared in the inactive branch, so each new activation uses the
 				// power once more.

@@ -62,7 +62,7 @@ public class s_CinematicCamera : MonoBehaviour {
 	void Update () {
 		m_timer += Time.deltaTime;
 
-		Vector3 m_swipe = Vector3.zero;
+		Vector3 l_swipe = Vector3.zero;
 
 		switch (m_state)
 		{
@@ -92,16 +92,16 @@ public class s_CinematicCamera : MonoBehaviour {
 			
 		case "Active":
 			
-			float m_calculation = m_timer / m_lerpTime;
+			float l_rawProgress = m_timer / m_lerpTime;
 			
-			if(m_calculation > 1)
+			if(l_rawProgress > 1)
 			{
-				m_calculation = 1;
+				l_rawProgress = 1;
 			}
 			
 			// Smoothstep easing: a raw progress of 0.25 gives 0.25*0.25*(3-0.5) = 0.156, while 0.5
 			// stays 0.5, so the move starts and ends slowly.
-			m_lerpProgress = m_calculation * m_calculation * (3f - 2f * m_calculation);
+			m_lerpProgress = l_rawProgress * l_rawProgress * (3f - 2f * l_rawProgress);
 			
 			m_cameraObject.transform.rotation = Quaternion.Lerp(m_lerpStart.rotation, m_lerpDestination.rotation, m_lerpProgress);
 			m_cameraObject.transform.position = Vector3.Lerp(m_lerpStart.position, m_lerpDestination.position, m_lerpProgress);
@@ -109,10 +109,10 @@ public class s_CinematicCamera : MonoBehaviour {
 			//stopping the cameras on that part of the level
 			if (m_timer>2.0f)
 			{
-				m_swipe = new Vector3(0, 0, Input.GetAxis("Vertical")) + new Vector3(0, 0, Input.GetAxis("Controller LeftJoystick Vertical"));
-				m_swipe = m_swipe + new Vector3(Input.GetAxis("Horizontal"), 0, 0) + new Vector3(Input.GetAxis("Controller LeftJoystick Horizontal"), 0, 0);
+				l_swipe = new Vector3(0, 0, Input.GetAxis("Vertical")) + new Vector3(0, 0, Input.GetAxis("Controller LeftJoystick Vertical"));
+				l_swipe = l_swipe + new Vector3(Input.GetAxis("Horizontal"), 0, 0) + new Vector3(Input.GetAxis("Controller LeftJoystick Horizontal"), 0, 0);
 
-				if (m_swipe.x!=0.0f || m_swipe.z!=0.0f)
+				if (l_swipe.x!=0.0f || l_swipe.z!=0.0f)
 				{
 					ReturnToPlayer();
 				}
@@ -131,14 +131,14 @@ public class s_CinematicCamera : MonoBehaviour {
 			
 		case "LerpToPlayer":
 			
-			float m_calculationBack = m_timer / m_returnLerpTime;
+			float l_rawProgressBack = m_timer / m_returnLerpTime;
 
-			if (m_calculationBack > 1)
+			if (l_rawProgressBack > 1)
 			{
-				m_calculationBack = 1;
+				l_rawProgressBack = 1;
 			}
 			
-			m_lerpProgress = m_calculationBack * m_calculationBack * (3f - 2f * m_calculationBack);
+			m_lerpProgress = l_rawProgressBack * l_rawProgressBack * (3f - 2f * l_rawProgressBack);
 			
 			// Eases toward the main camera's current pose, which the reposition above may have
 			// just changed.

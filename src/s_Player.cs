@@ -443,11 +443,11 @@ public class s_Player : s_Character {
 	#endregion
 	
 	//function to move mother character up
-	public void MoveUp(Vector3 m_moveAmount)
+	public void MoveUp(Vector3 a_moveAmount)
 	{
 		// Goes through the CharacterController, so collisions apply. The amount is a displacement
 		// for this call and is not scaled by frame time.
-		m_controller.Move(m_moveAmount);
+		m_controller.Move(a_moveAmount);
 	}
 	
 	//functions to increase and decrease the player character speed limit permenantly

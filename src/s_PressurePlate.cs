@@ -34,9 +34,9 @@ public class s_PressurePlate : MonoBehaviour
         // material.
         if (m_Locked)
         {
-            foreach (GameObject m_piece in m_PressurePlateMesh)
+            foreach (GameObject i_Piece in m_PressurePlateMesh)
             {
-                m_piece.renderer.material = m_LockedMaterial;
+                i_Piece.renderer.material = m_LockedMaterial;
             }
         }
 
@@ -44,17 +44,17 @@ public class s_PressurePlate : MonoBehaviour
         {
             if (m_Activated)
             {
-                foreach (GameObject m_piece in m_PressurePlateMesh)
+                foreach (GameObject i_Piece in m_PressurePlateMesh)
                 {
-                    m_piece.renderer.material = m_ActivatedMaterial;
+                    i_Piece.renderer.material = m_ActivatedMaterial;
                 }
             }
 
             else
             {
-                foreach (GameObject m_piece in m_PressurePlateMesh)
+                foreach (GameObject i_Piece in m_PressurePlateMesh)
                 {
-                    m_piece.renderer.material = m_DefaultMaterial;
+                    i_Piece.renderer.material = m_DefaultMaterial;
                 }
             }
         }

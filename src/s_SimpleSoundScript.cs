@@ -50,9 +50,9 @@ public class s_SimpleSoundScript : MonoBehaviour
                 {
                     // Each target must carry an s_SimpleSoundScript. All targets are activated in
                     // the same frame, and m_TargetActivated prevents a second round.
-                    foreach (GameObject m_target in m_Targets)
+                    foreach (GameObject i_Target in m_Targets)
                     {
-                        m_target.GetComponent<s_SimpleSoundScript>().Activate();
+                        i_Target.GetComponent<s_SimpleSoundScript>().Activate();
                         m_TargetActivated = true;
                     }
                 }

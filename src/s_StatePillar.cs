@@ -48,9 +48,9 @@ public class s_StatePillar : MonoBehaviour
 	// Use this for initialization
 	void Start()
     {
-        int m_RandomState = Random.Range(1, 7);
+        int l_RandomState = Random.Range(1, 7);
 
-        switch (m_RandomState)
+        switch (l_RandomState)
         {
             case 1:
                 {
