@@ -176,7 +176,7 @@ public class s_ChildNav : MonoBehaviour {
 		Ray l_findTerrain = new Ray(transform.position + new Vector3(0,3,0), Vector3.down);
 		// The ray starts 3 units above the child, so ground slightly higher than its feet is still
 		// found.
-		RaycastHit Calculation = new RaycastHit();
+		RaycastHit l_terrainHit;
 		
 		
 		// The mask limits hits to the Walkable layer; when nothing is hit, m_WantedHeight keeps
@@ -184,13 +184,13 @@ public class s_ChildNav : MonoBehaviour {
 		LayerMask l_rayMask = 1 << LayerMask.NameToLayer("Walkable");
 
 		// Physics RayCast down the y axis
-		if (Physics.Raycast(l_findTerrain,out Calculation, Mathf.Infinity, l_rayMask))
+		if (Physics.Raycast(l_findTerrain,out l_terrainHit, Mathf.Infinity, l_rayMask))
 		{
 			// Check if the raycast hit terrain
-			if (Calculation.transform.gameObject.layer == LayerMask.NameToLayer("Walkable"))
+			if (l_terrainHit.transform.gameObject.layer == LayerMask.NameToLayer("Walkable"))
 			{
 				//Set the wanted height point of the character.
-				m_WantedHeight = Calculation.point.y;
+				m_WantedHeight = l_terrainHit.point.y;
 			}
 		}
 		

@@ -87,14 +87,11 @@ public class s_FinalLift : MonoBehaviour
 			}
 		}
 
-		float l_CoordY;
 		float l_DestCoord, l_CurrentCoord, l_diff;
 
-		l_CoordY = m_Destination.transform.position.y;
-
-		l_DestCoord = m_LiftComponents[0].transform.position.y;
-		l_CurrentCoord = l_CoordY;
-		l_diff = l_DestCoord - l_CurrentCoord;
+		l_DestCoord = m_Destination.transform.position.y;
+		l_CurrentCoord = m_LiftComponents[0].transform.position.y;
+		l_diff = l_CurrentCoord - l_DestCoord;
 
 		if(l_diff <= 0.3f && l_diff >= -0.3f)
 			m_WithinLeeway = true;

@@ -74,11 +74,11 @@ public class s_LampStun : MonoBehaviour {
 				m_powerPrefab = (GameObject)Resources.Load("Mother Power Blast");
 				// The timer only counts while the event is active and the blast is unused. With
 				// activation at t = 0, the blast spawns on the first frame after t = 1.5.
-				GameObject prefab = (GameObject)Instantiate(m_powerPrefab, transform.position, Quaternion.identity);
-				prefab.transform.position = transform.position;
-				prefab.transform.rotation = transform.rotation;
-				prefab.transform.localScale = Vector3.one * 3;
-				prefab.name = "Mother Power Blast";
+				GameObject blast = (GameObject)Instantiate(m_powerPrefab, transform.position, Quaternion.identity);
+				blast.transform.position = transform.position;
+				blast.transform.rotation = transform.rotation;
+				blast.transform.localScale = Vector3.one * 3;
+				blast.name = "Mother Power Blast";
 				m_used = true;
 				
 				//play the sound of the electic charge

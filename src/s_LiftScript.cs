@@ -21,7 +21,7 @@ public class s_LiftScript : MonoBehaviour
 	int m_direction = 1;
 	bool m_liftComplete = true;
 	float m_speed;
-	float m_maxpeed = 3;
+	float m_maxSpeed = 3;
 	float m_accelleration = 0.08f;
 	public AudioSource m_Sound;
 	bool m_SoundState;
@@ -48,17 +48,17 @@ public class s_LiftScript : MonoBehaviour
 				{
 					if(m_conditions != null)
 					{
-						bool l_conditionMet = false;
+						bool l_conditionFailed = false;
 
 						foreach(GameObject l_condition in m_conditions)
 						{
 							// The flag becomes true when any condition is inactive, and the lift
 							// starts only if it stays false, so an empty array lets it start.
 							if(!l_condition.GetComponent<s_VirtualEvent>().m_Activated)
-								l_conditionMet = true;
+								l_conditionFailed = true;
 						}
 
-						if(!l_conditionMet)
+						if(!l_conditionFailed)
 						{
 							m_liftMoving = true;
 							m_liftComplete = false;
@@ -80,8 +80,8 @@ public class s_LiftScript : MonoBehaviour
 			// position once per frame, and the cap of 3 limits only positive speed.
 			m_speed += m_accelleration * m_direction * Time.deltaTime;
 			
-			if(m_speed > m_maxpeed)
-				m_speed = m_maxpeed;
+			if(m_speed > m_maxSpeed)
+				m_speed = m_maxSpeed;
 
 			transform.position += new Vector3(0,m_speed,0);
 

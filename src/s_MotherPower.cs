@@ -37,14 +37,14 @@ public class s_MotherPower : MonoBehaviour {
 		GameObject[] darkEnemies = GameObject.FindGameObjectsWithTag("Darkness");
 		
 		// for each darkness, get the s_DarknessSnatcher attached
-		foreach(GameObject dup in darkEnemies)
+		foreach(GameObject darkEnemy in darkEnemies)
 		{
 			// Objects tagged "Darkness" without the component are skipped. The stun happens only
 			// once, when the blast starts, not while it grows.
-			if(dup.GetComponent<s_DarknessSnatcher>() != null)
+			if(darkEnemy.GetComponent<s_DarknessSnatcher>() != null)
 			{
 				//call the the function of the darkness snatcher
-				dup.GetComponent<s_DarknessSnatcher>().Stun(transform.position);
+				darkEnemy.GetComponent<s_DarknessSnatcher>().Stun(transform.position);
 			}
 		}
 	}
