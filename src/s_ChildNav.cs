@@ -55,7 +55,7 @@ public class s_ChildNav : MonoBehaviour {
 	void Start ()
 	{
 		// Cached once here; every agent access in Update depends on it.
-		m_Agent = (NavMeshAgent)GetComponent("NavMeshAgent");		// Get nav mesh component
+		m_Agent = GetComponent<NavMeshAgent>();		// Get nav mesh component
 		// Until Update recomputes it, the child follows the hand.
 		m_Attached = true;											// Attach to mum by default
 		// Starting from the spawn height means the first easing step does not pull the child up
@@ -127,25 +127,25 @@ public class s_ChildNav : MonoBehaviour {
 		if(tag == "Orange Child" && !m_PuzzleAttachOveride)	// Orange == girl
 		{
 			// Being trapped overrides the mother's flag and releases the hand.
-			if (!(GetComponent<s_Child>()).m_TrappedActive)
+			if (!GetComponent<s_Child>().m_TrappedActive)
 			{
 				// The mother is found by tag every frame, and attachment is the inverse of her
 				// m_girlDetached flag.
-				m_Attached = !((GameObject.FindWithTag("Mother")).GetComponent<s_Player>()).m_girlDetached;
+				m_Attached = !GameObject.FindWithTag("Mother").GetComponent<s_Player>().m_girlDetached;
 			}
-			else if ((GetComponent<s_Child>()).m_TrappedActive)		// If child is trapped no hand holding
+			else if (GetComponent<s_Child>().m_TrappedActive)		// If child is trapped no hand holding
 			{
 				m_Attached = false;
 			}
 		}
 		else if (tag == "Blue Child" &&  !m_PuzzleAttachOveride)	// Blue == boy
 		{
-			if(!(GetComponent<s_Child>()).m_TrappedActive)
+			if(!GetComponent<s_Child>().m_TrappedActive)
 			{
 				// This mirrors the girl's case, using the mother's m_boyDetached flag.
-				m_Attached = !((GameObject.FindWithTag("Mother")).GetComponent<s_Player>()).m_boyDetached;
+				m_Attached = !GameObject.FindWithTag("Mother").GetComponent<s_Player>().m_boyDetached;
 			}
-			else if ((GetComponent<s_Child>()).m_TrappedActive)		// If child is trapped no hand holding
+			else if (GetComponent<s_Child>().m_TrappedActive)		// If child is trapped no hand holding
 			{
 				m_Attached = false;
 			}

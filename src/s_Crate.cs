@@ -37,9 +37,6 @@ public class s_Crate : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // A child counts only when its event's m_Activated equals this value, true.
-        bool l_RawValue = true;
-
         if (m_physicsActivator != null && m_physicsActivator.GetComponent<s_VirtualEvent>().m_Activated && !m_physicsMode)
         {
             SwitchToPhysics();
@@ -58,7 +55,7 @@ public class s_Crate : MonoBehaviour
 
                 if (child.GetComponent<s_VirtualEvent>() != null)
                 {
-                    l_Value = child.GetComponent<s_VirtualEvent>().m_Activated == l_RawValue;
+                    l_Value = child.GetComponent<s_VirtualEvent>().m_Activated;
                 }
 
                 if (child.name == "Trigger Left")

@@ -26,8 +26,7 @@ public class s_CrateSoundDetector : MonoBehaviour
     {
         if (!m_SoundPlayed)
         {
-            Quaternion l_Identity = Quaternion.identity;
-            Instantiate(m_SoundPrefab, a_Collision.contacts[0].point, l_Identity);
+            Instantiate(m_SoundPrefab, a_Collision.contacts[0].point, Quaternion.identity);
             m_SoundPlayed = true;
         }
         else

@@ -59,6 +59,6 @@ public class s_CreditsFadeOut : MonoBehaviour {
 		// The overlay alpha is m_CurrentFade, so a desired fade of 1 means fully opaque.
 		GUI.color = new Color (1.0f, 1.0f, 1.0f, m_CurrentFade);
 		
-		GUI.DrawTexture(new Rect ((0),(0),(Screen.width),(Screen.height)), m_FadeTexture);
+		GUI.DrawTexture(new Rect (0, 0, Screen.width, Screen.height), m_FadeTexture);
 	}
 }

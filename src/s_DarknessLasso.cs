@@ -30,7 +30,7 @@ public class s_DarknessLasso : MonoBehaviour {
 		m_pullSpeed = 0.0f;
 		m_orbiter = transform.FindChild("Orbiter").gameObject;
 		particleSystem.enableEmission = false;
-		m_orbiter.transform.FindChild("Orbit particles").transform.particleSystem.enableEmission = false;
+		m_orbiter.transform.FindChild("Orbit particles").particleSystem.enableEmission = false;
 		m_triggering = false;
 	}
 
@@ -134,7 +134,7 @@ public class s_DarknessLasso : MonoBehaviour {
 	public void Activate()
 	{
 		transform.particleSystem.enableEmission = true;
-		m_orbiter.transform.GetChild(0).transform.particleSystem.enableEmission = true;
+		m_orbiter.transform.GetChild(0).particleSystem.enableEmission = true;
 		m_active = true;
 		collider.enabled = true;
 	}
@@ -144,7 +144,7 @@ public class s_DarknessLasso : MonoBehaviour {
 		m_triggerDeactivateDelay = 1.0f;
 		transform.particleSystem.enableEmission = false;
 		transform.collider.enabled = false;
-		m_orbiter.transform.GetChild(0).transform.particleSystem.enableEmission = false;
+		m_orbiter.transform.GetChild(0).particleSystem.enableEmission = false;
 		m_active = false;
 		m_pullSpeed = 0.0f;
 		// Snapping back to the local origin and resetting the target to Idle with m_TrappedActive

@@ -52,7 +52,7 @@ public class s_DarknessSnake : MonoBehaviour
 			// The sound manager is added at runtime to the head's Audio child; without that child
 			// m_soundManager stays null and every sound call below is skipped.
 			m_head.transform.FindChild("Audio").gameObject.AddComponent<s_SoundManager>();
-			m_soundManager = (m_head.transform.FindChild("Audio").GetComponent<s_SoundManager>());
+			m_soundManager = m_head.transform.FindChild("Audio").GetComponent<s_SoundManager>();
 		}
 		//Activate?
 		if(m_startActivated)

@@ -54,21 +54,21 @@ public class s_DarknessSnatcher : s_VirtualEvent
 				t_newLasso.name = "Child Blue Lasso";
 				// Each lasso is tied to this trap and to a target found by scene name; the
 				// children get 0.7 and the mother 1.
-				t_newLasso.GetComponent<s_DarknessLasso>().Setup(gameObject, GameObject.Find("Child Blue").gameObject, 0.7f);
+				t_newLasso.GetComponent<s_DarknessLasso>().Setup(gameObject, GameObject.Find("Child Blue"), 0.7f);
 				m_lassoBlue = t_newLasso;
 			}
 			//Orange
 			else if(i == 1)
 			{
 				t_newLasso.name = "Child Orange Lasso";
-				t_newLasso.GetComponent<s_DarknessLasso>().Setup(gameObject, GameObject.Find("Child Orange").gameObject, 0.7f);
+				t_newLasso.GetComponent<s_DarknessLasso>().Setup(gameObject, GameObject.Find("Child Orange"), 0.7f);
 				m_lassoOrange = t_newLasso;
 			}
 			//Mother
 			else if(i == 2)
 			{
 				t_newLasso.name = "Mother Lasso";
-				t_newLasso.GetComponent<s_DarknessLasso>().Setup(gameObject, GameObject.Find("Player").gameObject, 1);
+				t_newLasso.GetComponent<s_DarknessLasso>().Setup(gameObject, GameObject.Find("Player"), 1);
 				m_lassoMother = t_newLasso;
 			}
 		}
@@ -83,7 +83,7 @@ public class s_DarknessSnatcher : s_VirtualEvent
 		t_tempAudio.name = "Audio";
 		//Assigns it a variable for future use
 		transform.FindChild("Audio").gameObject.AddComponent<s_SoundManager>();
-		m_soundManager = (transform.FindChild("Audio").GetComponent<s_SoundManager>());
+		m_soundManager = transform.FindChild("Audio").GetComponent<s_SoundManager>();
 
 		//Look to see if the event is on
 		if(m_Activated)

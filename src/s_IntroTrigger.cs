@@ -18,8 +18,7 @@ public class s_IntroTrigger : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-		Color l_Holding = new Color(0,0,0,0.0f);
-		l_Holding = m_TriggerTarget.GetComponent<Renderer>().material.color;			// get colour of material
+		Color l_Holding = m_TriggerTarget.GetComponent<Renderer>().material.color;			// get colour of material
 
 		// Only alpha is zeroed; the material keeps its RGB.
 		l_Holding.a = 0.0f;
@@ -31,8 +30,7 @@ public class s_IntroTrigger : MonoBehaviour {
 	{
 		if (m_Activated == true)
 		{
-			Color l_Holding = new Color(0,0,0,0.0f);
-			l_Holding = m_TriggerTarget.GetComponent<Renderer>().material.color;			// get colour of material
+			Color l_Holding = m_TriggerTarget.GetComponent<Renderer>().material.color;			// get colour of material
 			
 			l_Holding.a += Time.deltaTime * m_Speed;
 			m_TriggerTarget.GetComponent<Renderer>().material.color = l_Holding;

@@ -256,11 +256,9 @@ public class s_Player : s_Character {
 		m_moveDirection = m_moveDirection + new Vector3(Input.GetAxis("Horizontal"), 0.0f, 0.0f) + new Vector3(Input.GetAxis("Controller LeftJoystick Horizontal"), 0.0f, 0.0f);
 		
 		//get the direction of the movement relative to the camera
-		Vector3 moveDirection = Vector3.zero;
-		Transform Myt = m_CameraRef.transform;
 		// Input is turned into world space by m_CameraRef's rotation, so forward is wherever that
 		// object faces.
-		moveDirection = Myt.TransformDirection(m_moveDirection);
+		Vector3 moveDirection = m_CameraRef.transform.TransformDirection(m_moveDirection);
 		
 		//normalize the movement direction and set the y value to 0
 		moveDirection = moveDirection.normalized;

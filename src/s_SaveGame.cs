@@ -155,20 +155,16 @@ public class s_SaveGame : MonoBehaviour
                 PlayerPrefs.SetInt("FinalDoor",
                                    (m_finalDoor.GetComponent<s_Door_Integral>().m_completed) ? 1 : 0);
 
+                int i = 0;
+                foreach (GameObject collectable in m_collectables)
                 {
-                    int i = 0;
-                    {
-                        foreach (GameObject collectable in m_collectables)
-                        {
-                            PlayerPrefs.SetInt("Collectable" + i,
-                                               (collectable.GetComponent<s_Collectable>().m_collected) ? 1 : 0);
-                            i++;
-                        }
-                        // Leaves the scan over child transforms, so at most one checkpoint is
-                        // saved per frame.
-                        break;
-                    }
+                    PlayerPrefs.SetInt("Collectable" + i,
+                                       (collectable.GetComponent<s_Collectable>().m_collected) ? 1 : 0);
+                    i++;
                 }
+                // Leaves the scan over child transforms, so at most one checkpoint is saved per
+                // frame.
+                break;
 			}
 		}
 	}

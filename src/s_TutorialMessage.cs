@@ -133,7 +133,7 @@ public class s_TutorialMessage
         {
             // The height follows the texture's shape, so a 512x256 image drawn 400 px wide gets
             // 200 px high.
-            tempImageSize.y = tempImageSize.x * ((float)m_Image.height / (float)m_Image.width);
+            tempImageSize.y = tempImageSize.x * ((float)m_Image.height / m_Image.width);
         }
 
         tempMessage = string.Empty;
